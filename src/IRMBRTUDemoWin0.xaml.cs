@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Threading;
-using IR_LRN_CHARP_LIB; // This declaration is necessary for calling IR learning library function(s).
+using GaltaRiaCharpLib = WelraRex.GALTARIA_Class2; // This declaration is necessary for calling IR learning library function(s).
 
 namespace WelraRex
 {

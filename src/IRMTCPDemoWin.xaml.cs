@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Runtime.InteropServices;
 
-using IrLrnCharpLib;
 
 namespace WelraRex
 {

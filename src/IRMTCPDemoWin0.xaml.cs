@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Threading;
 
-using IR_LRN_CHARP_LIB;
+using GaltaRiaCharpLib = WelraRex.GALTARIA_Class2;
 
 namespace WelraRex
 {

@@ -1,5 +1,5 @@
 using System;
-using IR_LRN_CHARP_LIB;
+using GaltaRiaCharpLib = WelraRex.GALTARIA_Class2;
 using System.Net.NetworkInformation;
 using System.Threading;
 

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.IO.Ports;
 using System.Text;
 using System.Windows.Threading;
-using static WelraRex.GALTARIA_Class;
+using static WelraRex.GALTARIA_Class2;
 
 namespace WelraRex
 {
