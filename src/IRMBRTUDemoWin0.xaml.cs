@@ -1089,7 +1089,7 @@ namespace WelraRex
         private void btnGetIRCmdSummary_Click(object sender, RoutedEventArgs e)
         {
             int ret = 0;
-            ushort awayMode = 1;
+            ushort awayMode = 33;
             ushort[] dataArr = new ushort[13];
             string TextBuf = string.Empty;
 
