@@ -194,7 +194,7 @@ namespace WelraRex
 
             // This recomputes serverIP but the receive call below does not use it.
             serverIP = UInt32.Parse(txtIPConnByte0.Text) << 24 | UInt32.Parse(txtIPConnByte1.Text) << 16 | UInt32.Parse(txtIPConnByte2.Text) << 8 | UInt32.Parse(txtIPConnByte3.Text);
-            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT1(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
+            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
             MessageBox.Show("recvT rtn = " + rtn.ToString() + "\n recvLen = " + recvLen.ToString());
         }
 
@@ -203,7 +203,7 @@ namespace WelraRex
             byte[] tcpRecvBuffer = new byte[20];
             int recvLen = 0;
 
-            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
+            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT1(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
             MessageBox.Show("recvT rtn = " + rtn.ToString() + "\n recvLen = " + recvLen.ToString());
         }
 
