@@ -61,7 +61,6 @@ namespace WelraRex
 
             if (IsIrLrnCmdsChanged)
             {
-                IsIrLrnCmdsChanged = false;
                 ShowDeviceCmds();
             }
         }
