@@ -610,9 +610,9 @@ namespace WelraRex
                     break;
             }
 
-            // The Net ID to set is also used as the address for this request, so if the module's
-            // current ID differs from the one chosen here, the request goes to the new ID.
-            _mbID = Byte.Parse(cboMBNetID2_GS.Text);
+            // The Net ID to set goes into the new settings only; the request is still addressed to
+            // the module's current ID, _mbID.
+            byte newNetID = Byte.Parse(cboMBNetID2_GS.Text);
 
 
             basicSetParams.ucBaudrateIndex = _baudRateIndex;
@@ -620,7 +620,7 @@ namespace WelraRex
             basicSetParams.ucParity = _parity;
             basicSetParams.ucStop = _stopbitsIndex;
             basicSetParams.usGapTime = UInt16.Parse(txtGapTime.Text);
-            basicSetParams.ucNetID = _mbID;
+            basicSetParams.ucNetID = newNetID;
             basicSetParams.usMBRespDlyT = UInt16.Parse(txtMBRespDelayTime.Text);
 
             // Call library function.
