@@ -216,15 +216,14 @@ namespace WelraRex
                         _cmdPartsArrTemp[i] = _cmdPartsArrTemp2[i];
                     }
                 }
-                // Commits this step: the snapshot now matches the working copy, so step 2 compares
-                // against these values.
+                // Commits this step. The command counts stay as step 2 last committed them, so a
+                // count changed in step 2 still differs there and its commands are moved.
                 _lDeviceQtyTemp2 = _lDeviceQtyTemp;
                 _lCmdQtyTemp2 = _lCmdQtyTemp;
 
                 for (i = 0; i < _lDeviceQtyTemp; i++)
                 {
                     _longDeviceNamesTemp2[i] = _longDeviceNamesTemp[i];
-                    _longDeviceCmdQtyTemp2[i] = _longDeviceCmdQtyTemp[i];
                 }
                 for (i = 0; i < _lCmdQtyTemp; i++)
                 {
