@@ -1073,7 +1073,8 @@ namespace WelraRex
 
                 // Controls may only be touched on the UI thread, so the progress count is posted
                 // through the Dispatcher.
-                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = (i + 1).ToString(); }));
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = cmdNo.ToString(); }));
                 Thread.Sleep(50);
             }
 
@@ -1151,7 +1152,8 @@ namespace WelraRex
                     return;
                 }
 
-                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = (i + 1).ToString(); }));
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = cmdNo.ToString(); }));
                 Thread.Sleep(50);
             }
 

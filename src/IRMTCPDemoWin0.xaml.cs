@@ -912,7 +912,8 @@ namespace WelraRex
                     MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
                 }
-                this.Dispatcher.BeginInvoke(new Action(() => { txtIRCmdQtyCurr.Text = (i + 1).ToString(); }), null);       //Update the progress number
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { txtIRCmdQtyCurr.Text = cmdNo.ToString(); }), null);       //Update the progress number
                 // The pause adds at least 50 ms per command, for example 300 ms for 6 commands.
                 Thread.Sleep(50);
             }
@@ -981,7 +982,8 @@ namespace WelraRex
                     MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;
                 }
-                this.Dispatcher.BeginInvoke(new Action(() => { txtIRCmdQtyCurr.Text = (i + 1).ToString(); }), null);       //Update the progress number
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { txtIRCmdQtyCurr.Text = cmdNo.ToString(); }), null);       //Update the progress number
                 Thread.Sleep(50);
             }
             MessageBox.Show("Load " + IrCmdCurrTotalCmd.ToString() + " IR cmds back to the GALTARIA library successfully.", "Load back OK");

@@ -820,9 +820,10 @@ namespace WelraRex
                     System.Windows.MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
                 }
-                // Text boxes must be updated on the UI thread. Because i is shared, the posted
-                // lambda may see a later value than the count when it was queued.
-                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = (i + 1).ToString(); }));
+                // Text boxes must be updated on the UI thread. The posted lambda reads its own copy
+                // of the count, not the shared i.
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = cmdNo.ToString(); }));
                 // A 50 ms pause between commands. With 6 commands this adds about 0.3 s.
                 Thread.Sleep(50);
             }
@@ -887,7 +888,8 @@ namespace WelraRex
                     System.Windows.MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;
                 }
-                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = (i + 1).ToString(); }));
+                int cmdNo = i + 1;
+                this.Dispatcher.BeginInvoke(new Action(() => { this.txtIRCmdQtyCurr.Text = cmdNo.ToString(); }));
                 Thread.Sleep(50);
             }
             System.Windows.MessageBox.Show("Load " + IrCmdCurrTotalCmd.ToString() + " IR cmds back to the GALTARIA library successfully.", "Load back OK");
