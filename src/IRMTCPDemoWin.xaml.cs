@@ -66,6 +66,7 @@ namespace WelraRex
             cboWriteAction.Items.Add("No write");
             cboWriteAction.Items.Add("Write & Reset");
             cboWriteAction.Items.Add("Write & No Reset");
+            cboWriteAction.SelectedIndex = 0;
 
             cboIRCmdNo.Items.Clear();
             cboIRCmdNo2.Items.Clear();

@@ -76,6 +76,7 @@ namespace WelraRex
             cboWriteAction.Items.Add("No write");
             cboWriteAction.Items.Add("Write & Reboot");
             cboWriteAction.Items.Add("Write & No Reboot");
+            cboWriteAction.SelectedIndex = 0;
 
 
             cboIRCmdNo.Items.Clear();
