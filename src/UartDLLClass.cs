@@ -55,7 +55,7 @@ namespace WelraRex
         ///Status = -3 Port was not open, use Open_Com().
         /// </returns>
         [DllImport("Uart.dll", CallingConvention = CallingConvention.StdCall)]
-        public static extern ushort Get_Com_Status(byte comPortNo);
+        public static extern short Get_Com_Status(byte comPortNo);
 
         /// <summary>
         /// Close Com
