@@ -757,11 +757,16 @@ namespace WelraRex
             int i;
             int t;
             t = Int32.Parse(txtIRCmdQtyCurr.Text);
-            // Sends commands 1 to t in order. Each return code replaces the last one, and the
-            // finish message appears whatever they were. If t is 0 or less, nothing is sent.
+            // Sends commands 1 to t in order and stops at the first failure, which is reported
+            // instead of the finish message. If t is 0 or less, nothing is sent.
             for (i = 0; i < t; i++)
             {
                 rtn = GALTARIA_Class2.IR_MTCP_DLOneIRDataToModule(socketHandle, (ushort)(i + 1));
+                if (rtn != 0)
+                {
+                    MessageBox.Show("Failed to download IR cmds", "Download Error");
+                    return;
+                }
             }
             MessageBox.Show("Download-Process Finished", "OK");
         }
@@ -777,6 +782,11 @@ namespace WelraRex
             for (i = 0; i < t; i++)
             {
                 rtn = GALTARIA_Class2.IR_MTCP_LDOneIRDataToAPI(socketHandle, (ushort)(i + 1));
+                if (rtn != 0)
+                {
+                    MessageBox.Show("Failed to load IR cmds", "load Error");
+                    return;
+                }
             }
             MessageBox.Show("Load-Process Finished", "OK");
         }

@@ -584,12 +584,16 @@ namespace WelraRex
             int rtn = 0;
             int qty = int.Parse(txtIRCmdQtyCurr.Text);
 
-            // Transfers commands 1..qty in order. Each rtn overwrites the last, so a failure
-            // partway is not reported and the finish message always appears. A qty of 0 or less
-            // transfers nothing.
+            // Transfers commands 1..qty in order and stops at the first failure, which is
+            // reported instead of the finish message. A qty of 0 or less transfers nothing.
             for (int i = 0; i < qty; ++i)
             {
                 rtn = GALTARIA_Class2.IR_MUDP_DLOneIRDataToModule(socketUDPHandle, (UInt16)(i + 1));
+                if (rtn != 0)
+                {
+                    MessageBox.Show("Failed to download IR cmds", "Download Error");
+                    return;
+                }
             }
             MessageBox.Show("Download-Process Finished","OK");
         }
@@ -602,6 +606,11 @@ namespace WelraRex
             for (int i = 0; i < qty; ++i)
             {
                 rtn = GALTARIA_Class2.IR_MUDP_LDOneIRDataToAPI(socketUDPHandle, (UInt16)(i + 1));
+                if (rtn != 0)
+                {
+                    MessageBox.Show("Failed to load IR cmds", "load Error");
+                    return;
+                }
             }
             MessageBox.Show("Load-Process Finished", "OK");
         }
