@@ -1217,79 +1217,79 @@ namespace WelraRex
                 temp = 0;
             }
             irQty += temp;
-            // Only devices with at least one command count toward the device quantity, so a zero
-            // between nonzero fields is skipped rather than ending the count.
-            devQty += (temp > 0) ? 1 : 0;
+            // The device quantity is the number of the last device with at least one command, so
+            // a zero between nonzero fields still counts as a device.
+            if (temp > 0) devQty = 1;
 
             if (txtIRCmdQtyDevice2 == null || !int.TryParse(txtIRCmdQtyDevice2.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 2;
 
             if (txtIRCmdQtyDevice3 == null || !int.TryParse(txtIRCmdQtyDevice3.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 3;
 
             if (txtIRCmdQtyDevice4 == null || !int.TryParse(txtIRCmdQtyDevice4.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 4;
 
             if (txtIRCmdQtyDevice5 == null || !int.TryParse(txtIRCmdQtyDevice5.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 5;
 
             if (txtIRCmdQtyDevice6 == null || !int.TryParse(txtIRCmdQtyDevice6.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 6;
 
             if (txtIRCmdQtyDevice7 == null || !int.TryParse(txtIRCmdQtyDevice7.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 7;
 
             if (txtIRCmdQtyDevice8 == null || !int.TryParse(txtIRCmdQtyDevice8.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 8;
 
             if (txtIRCmdQtyDevice9 == null || !int.TryParse(txtIRCmdQtyDevice9.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 9;
 
             if (txtIRCmdQtyDevice10 == null || !int.TryParse(txtIRCmdQtyDevice10.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 10;
 
             if (txtIRCmdQtyDevice11 == null || !int.TryParse(txtIRCmdQtyDevice11.Text, out temp))
             {
                 temp = 0;
             }
             irQty += temp;
-            devQty += (temp > 0) ? 1 : 0;
+            if (temp > 0) devQty = 11;
 
             txtIRCmdQtyTotal.Text = irQty.ToString();
             txtDeviceQty.Text = devQty.ToString();

@@ -1023,8 +1023,8 @@ namespace WelraRex
         private void txtIRCmdQtyDevice1_TextChanged( object sender, TextChangedEventArgs e )
         {
             // The totals are recomputed from all eleven boxes on every change to any of them. A
-            // box that is empty or not a number counts as 0. Only devices with a quantity above
-            // zero add to the device count.
+            // box that is empty or not a number counts as 0. The device count is the number of the
+            // last device with a quantity above zero.
             int qtyTotal = 0;
             int qtyInDevice = 0, numOfDevice = 0;
 
@@ -1034,7 +1034,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 1;
 
             //Device 2
             if ((txtIRCmdQtyDevice2 == null) || (!int.TryParse(txtIRCmdQtyDevice2.Text, out qtyInDevice)))
@@ -1042,7 +1042,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 2;
 
             //Device 3
             if ((txtIRCmdQtyDevice3 == null) || (!int.TryParse(txtIRCmdQtyDevice3.Text, out qtyInDevice)))
@@ -1050,7 +1050,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 3;
 
             //Device 4
             if ((txtIRCmdQtyDevice4 == null) || (!int.TryParse(txtIRCmdQtyDevice4.Text, out qtyInDevice)))
@@ -1058,7 +1058,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 4;
 
             //Device 5
             if ((txtIRCmdQtyDevice5 == null) || (!int.TryParse(txtIRCmdQtyDevice5.Text, out qtyInDevice)))
@@ -1066,7 +1066,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 5;
 
             //Device 6
             if ((txtIRCmdQtyDevice6 == null) || (!int.TryParse(txtIRCmdQtyDevice6.Text, out qtyInDevice)))
@@ -1074,7 +1074,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 6;
 
             //Device 7
             if ((txtIRCmdQtyDevice7 == null) || (!int.TryParse(txtIRCmdQtyDevice7.Text, out qtyInDevice)))
@@ -1082,7 +1082,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 7;
 
             //Device 8
             if ((txtIRCmdQtyDevice8 == null) || (!int.TryParse(txtIRCmdQtyDevice8.Text, out qtyInDevice)))
@@ -1090,7 +1090,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 8;
 
             //Device 9
             if ((txtIRCmdQtyDevice9 == null) || (!int.TryParse(txtIRCmdQtyDevice9.Text, out qtyInDevice)))
@@ -1098,7 +1098,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 9;
 
             //Device 10
             if ((txtIRCmdQtyDevice10 == null) || (!int.TryParse(txtIRCmdQtyDevice10.Text, out qtyInDevice)))
@@ -1106,7 +1106,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 10;
 
             //Device 11
             if ((txtIRCmdQtyDevice11 == null) || (!int.TryParse(txtIRCmdQtyDevice11.Text, out qtyInDevice)))
@@ -1114,7 +1114,7 @@ namespace WelraRex
                 qtyInDevice = 0;
             }
             qtyTotal += qtyInDevice;
-            numOfDevice += (qtyInDevice > 0) ? 1 : 0;
+            if (qtyInDevice > 0) numOfDevice = 11;
 
             //Update controls
             txtIRCmdQtyTotal.Text = qtyTotal.ToString();

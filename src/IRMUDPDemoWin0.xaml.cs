@@ -917,7 +917,7 @@ namespace WelraRex
 
         /// <summary>
         /// Shared TextChanged handler for all eleven count boxes. It recomputes the total and the
-        /// number of devices with a count above 0.
+        /// number of the last device with a count above 0.
         /// </summary>
         private void txtIRCmdQtyDevice1_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
@@ -930,59 +930,59 @@ namespace WelraRex
             if (txtIRCmdQtyDevice1 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice1.Text, out value)) 
             { value = 0; }; 
             accSum += value;
-            // Only devices with a count above 0 add to the device quantity. For example, counts 1,
-            // 0 and 3 give a total of 4 and a device count of 2.
-            accDev += value > 0 ? 1 : 0;
+            // The device quantity is the number of the last device with a count above 0. For
+            // example, counts 1, 0 and 3 give a total of 4 and a device count of 3.
+            if (value > 0) accDev = 1;
 
             if (txtIRCmdQtyDevice2 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice2.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 2;
 
             if (txtIRCmdQtyDevice3 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice3.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 3;
 
             if (txtIRCmdQtyDevice4 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice4.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 4;
 
             if (txtIRCmdQtyDevice5 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice5.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 5;
 
             if (txtIRCmdQtyDevice6 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice6.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 6;
 
             if (txtIRCmdQtyDevice7 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice7.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 7;
 
             if (txtIRCmdQtyDevice8 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice8.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 8;
 
             if (txtIRCmdQtyDevice9 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice9.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 9;
 
             if (txtIRCmdQtyDevice10 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice10.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 10;
 
             if (txtIRCmdQtyDevice11 == null) value = 0; else if (!Int32.TryParse(txtIRCmdQtyDevice11.Text, out value)) 
             { value = 0; };
             accSum += value;
-            accDev += value > 0 ? 1 : 0;
+            if (value > 0) accDev = 11;
 
             txtIRCmdQtyTotal.Text = accSum.ToString();
             txtDeviceQty.Text = accDev.ToString();
