@@ -447,7 +447,7 @@ namespace WelraRex
                             + ipAddress_2.ToString() + "."
                             + ipAddress_3.ToString() + "."
                             + ipAddress_4.ToString()
-                            + "\nNIC Description = {0}", Encoding.ASCII.GetString(buf));
+                            + "\nNIC Description = {0}", Encoding.ASCII.GetString(buf, 0, bufRealLen));
 
                 MessageBox.Show(strRspData, "Check NIC Result");
             }

@@ -189,9 +189,9 @@ namespace WelraRex
             for (i = 0; i < nicQty; i++)
             {
                 GALTARIA_Class2.IR_GetNICInfo((byte)(i), nicDescBuf, nicDescBuf.Length, ref nicValidFlag, ref nicIP);
-                // The whole 133-byte buffer is decoded, so any bytes after the description text
-                // appear in the message too.
-                s = string.Format("NIC IPAddr = 0x" + nicIP.ToString("X") + "\nNIC Description = {0}", Encoding.ASCII.GetString(nicDescBuf));
+                // Only the description length the library returns is decoded, so bytes after the
+                // description text do not appear in the message.
+                s = string.Format("NIC IPAddr = 0x" + nicIP.ToString("X") + "\nNIC Description = {0}", Encoding.ASCII.GetString(nicDescBuf, 0, nicValidFlag));
                 MessageBox.Show(s, "Check NIC Result");
 
                 MessageBox.Show(nicIP.ToString("X"), "IPAddr");

@@ -228,7 +228,7 @@ namespace WelraRex
                 b02 = (byte)(ipaddr >> 8);
                 b03 = (byte)(ipaddr >> 0);
                 string showTxt = string.Format("NIC IPAddr = 0x" + ipaddr.ToString("X") + " := " + b00.ToString() + "." + b01.ToString() + "." + b02.ToString() + "." + b03.ToString() +
-                    "\nNIC Description = {0}", System.Text.Encoding.ASCII.GetString(nicDesc));
+                    "\nNIC Description = {0}", System.Text.Encoding.ASCII.GetString(nicDesc, 0, nicDescLen));
                 MessageBox.Show(showTxt, "Check NIC Result");
             }
         }

@@ -221,8 +221,8 @@ namespace WelraRex
             GaltaRiaCharpLib.IR_ChkNIC(ref cnt);
             System.Windows.MessageBox.Show("Number of NICs = " + cnt.ToString(), "Check NIC");
 
-            // The 128 + 5 size is passed as the buffer capacity. The whole buffer is decoded as
-            // ASCII, including any trailing zero bytes.
+            // The 128 + 5 size is passed as the buffer capacity. Only the returned description
+            // length is decoded as ASCII.
             byte[] info = new byte[128 + 5];
             Int32 pnStructLen = 0;
             UInt32 ipv4 = 0;
@@ -242,7 +242,7 @@ namespace WelraRex
                                             b3.ToString() + "." + b2.ToString() + "." + b1.ToString() + "." + b0.ToString() +
                                             "\n" +
                                             "NIC Description = {0}",
-                                            System.Text.Encoding.ASCII.GetString(info));
+                                            System.Text.Encoding.ASCII.GetString(info, 0, pnStructLen));
                 System.Windows.MessageBox.Show(msg, "Check NIC Result");
             }
         }
