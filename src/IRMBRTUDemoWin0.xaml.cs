@@ -154,7 +154,7 @@ namespace WelraRex
 
 
             #region // Create init IR Cmd summary buffer
-            ushort factoryIndex = 33;
+            ushort modIndex = 33;
             ushort[] dataArr = new ushort[13];
 
             // IrCmdSummaryArr mirrors the buffer so the device combobox can find the first command
@@ -167,7 +167,7 @@ namespace WelraRex
 
             // The summary buffer layout is device count, total command count, then one count per
             // device; index 33 is the same value every summary call in this file passes.
-            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(factoryIndex, dataArr, (ushort)dataArr.Length);
+            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (ushort)dataArr.Length);
 
 
             // Names are written to 1-based command slots in device order: device 1 gets slot 1,
@@ -707,12 +707,12 @@ namespace WelraRex
         /// <param name="e"></param>
         private void btnGetIRCmdSummaryBuff_Click(object sender, RoutedEventArgs e)
         {
-            ushort factoryIndex = 33;
+            ushort modIndex = 33;
             ushort[] dataArr = new ushort[13];
 
             string TextBuf = String.Empty;
 
-            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(factoryIndex, dataArr, (ushort)dataArr.Length);
+            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(modIndex, dataArr, (ushort)dataArr.Length);
 
             for (int i = 0; i < dataArr.Length; i++)
             {
@@ -759,7 +759,7 @@ namespace WelraRex
         /// <param name="e"></param>
         private void btnSetIRCmdSummaryBuff_Click(object sender, RoutedEventArgs e)
         {
-            ushort factoryIndex = 33;
+            ushort modIndex = 33;
             ushort[] dataArr = new ushort[13];
 
             string TextBuf = String.Empty;
@@ -780,7 +780,7 @@ namespace WelraRex
             dataArr[11] = UInt16.Parse(txtIRCmdQtyDevice10.Text);
             dataArr[12] = UInt16.Parse(txtIRCmdQtyDevice11.Text);
 
-            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(factoryIndex, dataArr, (ushort)dataArr.Length);
+            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (ushort)dataArr.Length);
 
             for (int i = 0; i < dataArr.Length; i++)
             {
@@ -1001,12 +1001,12 @@ namespace WelraRex
 
 		private void btnClearOneIRDataInLib_Click(object sender, RoutedEventArgs e)
         {
-            ushort factoryIndex = 33;       // Equal to 0x0021
+            ushort modIndex = 33;       // Equal to 0x0021
             int index = cboIrCmdNameArr.SelectedIndex;
             int err = 0;
 
             // Call library function.
-            err = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(index + 1),factoryIndex);
+            err = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(index + 1),modIndex);
 
             if (err != 0)
             {
@@ -1025,7 +1025,7 @@ namespace WelraRex
         {
             int err = 0;
 
-            ushort factoryIndex = 33;       // Equal to 0x0021
+            ushort modIndex = 33;       // Equal to 0x0021
 
             MessageBoxResult isConfirmed = MessageBox.Show("Before pressing this button, press the \"btnSetIRCmdSummaryBuff\" button in advance in group Step 4 to update the IR cmd summary if necessary. " +
                                                             "\nThis button will write the IR command summary in the library buffer " +
@@ -1041,7 +1041,7 @@ namespace WelraRex
             // what is on screen rather than an older buffer.
             btnSetIRCmdSummaryBuff_Click(sender, e);
 
-            err = GaltaRiaCharpLib.IR_SetIRCmdSummary(_comPortNo, _mbID, factoryIndex);
+            err = GaltaRiaCharpLib.IR_SetIRCmdSummary(_comPortNo, _mbID, modIndex);
             txtSetIRCmdSummaryRtn.Text = err.ToString();
 
         }
@@ -1090,13 +1090,13 @@ namespace WelraRex
         private void btnGetIRCmdSummary_Click(object sender, RoutedEventArgs e)
         {
             int ret = 0;
-            ushort awayMode = 33;
+            ushort modIndex = 33;
             ushort[] dataArr = new ushort[13];
             string TextBuf = string.Empty;
 
             // On success, the module's summary replaces the cached counts used by the download,
             // load and device lookup steps.
-            ret = GaltaRiaCharpLib.IR_GetIRCmdSummary(_comPortNo, _mbID, awayMode, dataArr, (ushort)dataArr.Length);
+            ret = GaltaRiaCharpLib.IR_GetIRCmdSummary(_comPortNo, _mbID, modIndex, dataArr, (ushort)dataArr.Length);
             txtGetIRCmdSummaryRtn.Text = ret.ToString();
 
             if (ret == 0)

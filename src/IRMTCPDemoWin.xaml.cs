@@ -541,7 +541,7 @@ namespace WelraRex
         private void btnSetIRCmdSummary_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 dataLen = 33;
+            UInt16 modIndex = 33;
             UInt16[] cmdSummaryBuf = new UInt16[13] { 0x0003, 0x0030, 0x000f, 0x0011, 0x0010, 0x00AA, 0x00BB, 0x00CC, 0x0000, 0x0000, 0x0000, 0x0000, 0x0000 };
 
             // byte.Parse limits each entry to 0 to 255, although the slots are 16-bit. A larger
@@ -559,9 +559,9 @@ namespace WelraRex
             cmdSummaryBuf[10] = byte.Parse(txtIRCmdQtyDevice9.Text);
             cmdSummaryBuf[11] = byte.Parse(txtIRCmdQtyDevice10.Text);
             cmdSummaryBuf[12] = byte.Parse(txtIRCmdQtyDevice11.Text);
-            // The array length, 13, is passed separately from dataLen. Both go to the library
+            // The array length, 13, is passed separately from modIndex. Both go to the library
             // unchanged.
-            rtn = GALTARIA_Class2.IR_MTCP_SetIRCmdSummary1(socketHandle, dataLen, cmdSummaryBuf, (UInt16)(cmdSummaryBuf.Length));
+            rtn = GALTARIA_Class2.IR_MTCP_SetIRCmdSummary1(socketHandle, modIndex, cmdSummaryBuf, (UInt16)(cmdSummaryBuf.Length));
             txtSetIRCmdSummaryRtn.Text = rtn.ToString();
             // Only the first eight of the thirteen words are shown.
             MessageBox.Show("a[0]=" + cmdSummaryBuf[0].ToString("X2") + "\n" +
@@ -587,7 +587,7 @@ namespace WelraRex
         private void btnGetIRCmdSummary_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 dataLen = 33;
+            UInt16 modIndex = 33;
             UInt16[] cmdSummaryBuf = new UInt16[13];
             UInt16[] cmdSummaryBuf1 = new UInt16[13];
             UInt16[] cmdSummaryBuf2 = new UInt16[13];
@@ -595,7 +595,7 @@ namespace WelraRex
             // Thirteen 16-bit words give 13 × 2 = 26 bytes for the hex dump.
             int cmdSummaryLen = cmdSummaryBuf.Length * 2;
 
-            rtn = GALTARIA_Class2.IR_MTCP_GetIRCmdSummary(socketHandle, dataLen, cmdSummaryBuf, (UInt16)(cmdSummaryBuf.Length));
+            rtn = GALTARIA_Class2.IR_MTCP_GetIRCmdSummary(socketHandle, modIndex, cmdSummaryBuf, (UInt16)(cmdSummaryBuf.Length));
             cmdSummary = new byte[cmdSummaryLen];
 
             // Each word is byte-swapped before the block copy. On a little-endian PC the text then
@@ -615,11 +615,11 @@ namespace WelraRex
         private void btnGetIRCmdSummaryBuff_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 dataLen = 33;
+            UInt16 modIndex = 33;
             UInt16[] dataArr = new UInt16[13];
             string s = string.Empty;
 
-            rtn = GALTARIA_Class2.IR_GetIRCmdSummaryBuffer(dataLen, dataArr, (UInt16)dataArr.Length);
+            rtn = GALTARIA_Class2.IR_GetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)dataArr.Length);
 
             for (int i = 0; i < dataArr.Length; i++)
             {
@@ -631,7 +631,7 @@ namespace WelraRex
         private void btnSetIRCmdSummaryBuff_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 dataLen = 33;
+            UInt16 modIndex = 33;
             UInt16[] dataArr = new UInt16[13];
             string s = string.Empty;
 
@@ -651,7 +651,7 @@ namespace WelraRex
             dataArr[11] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice10.Text));
             dataArr[12] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice11.Text));
 
-            rtn = GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(dataLen, dataArr, (UInt16)(dataArr.Length));
+            rtn = GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)(dataArr.Length));
 
             for (int i = 0; i < dataArr.Length; i++)
             {
@@ -710,9 +710,9 @@ namespace WelraRex
         //      the feature of active learning operation.
         private void btnClearOneIRDataInLib_Click(object sender, RoutedEventArgs e)
         {
-            UInt16 dataLen = 33;
+            UInt16 modIndex = 33;
             int rtn;
-            rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), dataLen);
+            rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), modIndex);
             if (rtn != 0)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(), "IR_ClearOneIRLrnDataInAPI Error");

@@ -570,11 +570,11 @@ namespace WelraRex
         #region Step 4.1 Get IR Cmd Summary Buffer
         private void btnGetIRCmdSummaryBuff_Click( object sender, RoutedEventArgs e )
         {
-            ushort baudrateNo = 33;    //IR-712-MTCP
+            ushort modIndex = 33;    //IR-712-MTCP
             ushort[] irCmdQtySummary = new ushort[13];
             string irCmdQtySummaryStr = string.Empty;
 
-            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(baudrateNo, irCmdQtySummary, ((ushort)irCmdQtySummary.Length));
+            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(modIndex, irCmdQtySummary, ((ushort)irCmdQtySummary.Length));
 
             for (int i = 0; i < irCmdQtySummary.Length; i++)
             {
@@ -617,7 +617,7 @@ namespace WelraRex
         #region Step 4.2 Set IR Cmd Summary at Buffer
         private void btnSetIRCmdSummaryBuff_Click( object sender, RoutedEventArgs e )
         {
-            ushort baudrateNo = 33;    //IR-712-MTCP
+            ushort modIndex = 33;    //IR-712-MTCP
             ushort[] irCmdQtySummary = new ushort[13];
             string irCmdQtySummaryStr = string.Empty;
 
@@ -637,7 +637,7 @@ namespace WelraRex
             irCmdQtySummary[11] = ushort.Parse(txtIRCmdQtyDevice10.Text);
             irCmdQtySummary[12] = ushort.Parse(txtIRCmdQtyDevice11.Text);
 
-            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(baudrateNo, irCmdQtySummary, ((ushort)irCmdQtySummary.Length));
+            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, irCmdQtySummary, ((ushort)irCmdQtySummary.Length));
 
             for (int i = 0; i < irCmdQtySummary.Length; i++)
             {
@@ -843,9 +843,9 @@ namespace WelraRex
         private void btnClearOneIRDataInLib_Click(object sender, RoutedEventArgs e)
         {
             //Change pad color to WHITE (handled in "cboIrCmdNameArr_DropDownClosed()")
-            ushort baudrateNo = 33;    //IR-712-MTCP
+            ushort modIndex = 33;    //IR-712-MTCP
             int selectedIRCmdNo = cboIrCmdNameArr.SelectedIndex;
-            int retVal = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(selectedIRCmdNo + 1), baudrateNo);
+            int retVal = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(selectedIRCmdNo + 1), modIndex);
 
             if(retVal != 0)
             {
@@ -865,7 +865,7 @@ namespace WelraRex
         private void btnSetIRCmdSummary_Click( object sender, RoutedEventArgs e )
         {
             int setCmd_RetVal = 0;
-            ushort baudrateNo = 33;    //IR-712-MTCP
+            ushort modIndex = 33;    //IR-712-MTCP
 
             string showTxt = "Before pressing this button, press the \"btnSetIRCmdSummaryBuff\" button in advance in group Step 4 " +
                 "to update the IR cmd summary if necessary. \n" +
@@ -884,7 +884,7 @@ namespace WelraRex
             btnSetIRCmdSummaryBuff_Click(sender, e);      //Ensure the user sets IR cmd summary.
 
             // This writes the library buffer summary, not IrCmdSummaryArr, to the module.
-            setCmd_RetVal = GaltaRiaCharpLib.IR_MTCP_SetIRCmdSummary(socketHandle, baudrateNo);
+            setCmd_RetVal = GaltaRiaCharpLib.IR_MTCP_SetIRCmdSummary(socketHandle, modIndex);
             txtSetIRCmdSummaryRtn.Text = setCmd_RetVal.ToString();
         }
         #endregion
@@ -933,11 +933,11 @@ namespace WelraRex
         private void btnGetIRCmdSummary_Click( object sender, RoutedEventArgs e )
         {
             int getSummary_RetVal = 0;
-            ushort baudrateNo = 33;    //IR-712-MTCP
+            ushort modIndex = 33;    //IR-712-MTCP
             ushort[] irCmdQtySummaryArr = new ushort[13];
             string irCmdQtySummaryStr = string.Empty;
 
-            getSummary_RetVal = GaltaRiaCharpLib.IR_MTCP_GetIRCmdSummary(socketHandle, baudrateNo, irCmdQtySummaryArr, ((ushort)irCmdQtySummaryArr.Length));
+            getSummary_RetVal = GaltaRiaCharpLib.IR_MTCP_GetIRCmdSummary(socketHandle, modIndex, irCmdQtySummaryArr, ((ushort)irCmdQtySummaryArr.Length));
 
             for (int i = 0; i < irCmdQtySummaryArr.Length; i++)
             {

@@ -383,8 +383,7 @@ namespace WelraRex
         {
             int rtn = 0;
             // Thirteen words (device qty, total cmd qty, eleven per-device qtys) are exchanged.
-            // noOfWORD is passed alongside as a separate argument.
-            UInt16 noOfWORD = 0x21;
+            UInt16 modIndex = 0x21;
             UInt16[] dataArr;
             UInt16[] dataArr1;
             UInt16[] dataArrEnd;
@@ -395,7 +394,7 @@ namespace WelraRex
             Byte[] dataArrByte;
             int nDataByte = dataArr.Length * 2;
 
-            rtn = GALTARIA_Class2.IR_MUDP_GetIRCmdSummary(socketUDPHandle, noOfWORD, dataArr, (ushort)dataArr.Length);
+            rtn = GALTARIA_Class2.IR_MUDP_GetIRCmdSummary(socketUDPHandle, modIndex, dataArr, (ushort)dataArr.Length);
 
             dataArrByte = new byte[nDataByte];
             for (int i = 0; i < dataArr.Length; i++)
@@ -413,7 +412,7 @@ namespace WelraRex
         private void btnSetIRCmdSummary_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 noOfWORD = 0x21;
+            UInt16 modIndex = 0x21;
             // The initial values are all overwritten from the text boxes below.
             UInt16[] dataArr = new ushort[] { 3, 48, 15, 17, 16, 0xAA, 0xBB, 0xCC, 0, 0, 0, 0, 0 };
 
@@ -433,7 +432,7 @@ namespace WelraRex
             dataArr[11] = byte.Parse(txtIRCmdQtyDevice10.Text);
             dataArr[12] = byte.Parse(txtIRCmdQtyDevice11.Text);
 
-            rtn = GALTARIA_Class2.IR_MUDP_SetIRCmdSummary1(socketUDPHandle, noOfWORD, dataArr, (ushort)dataArr.Length);
+            rtn = GALTARIA_Class2.IR_MUDP_SetIRCmdSummary1(socketUDPHandle, modIndex, dataArr, (ushort)dataArr.Length);
             txtSetIRCmdSummaryRtn.Text = rtn.ToString();
 
             // Only the first eight words are echoed.
@@ -451,12 +450,12 @@ namespace WelraRex
         {
             int rtn = 0;
 
-            UInt16 noOfWORD = 0x21;
+            UInt16 modIndex = 0x21;
             UInt16[] dataArr = new UInt16[13];
             string outputStr = string.Empty;
 
             // This reads the library-side copy, so no socket handle is involved.
-            rtn = GALTARIA_Class2.IR_GetIRCmdSummaryBuffer(noOfWORD, dataArr, (ushort)(dataArr.Length));
+            rtn = GALTARIA_Class2.IR_GetIRCmdSummaryBuffer(modIndex, dataArr, (ushort)(dataArr.Length));
             for (int i = 0; i < dataArr.Length; i++)
             {
                 outputStr += (dataArr[i].ToString("X4") + " ");
@@ -468,7 +467,7 @@ namespace WelraRex
         {
             int rtn = 0;
 
-            UInt16 noOfWORD = 0x21;
+            UInt16 modIndex = 0x21;
             UInt16[] dataArr = new UInt16[13];
             string outputStr = string.Empty;
 
@@ -486,7 +485,7 @@ namespace WelraRex
             dataArr[11] = UInt16.Parse(txtIRCmdQtyDevice10.Text);
             dataArr[12] = UInt16.Parse(txtIRCmdQtyDevice11.Text);
 
-            rtn = GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(noOfWORD, dataArr, (ushort)(dataArr.Length));
+            rtn = GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (ushort)(dataArr.Length));
             for (int i = 0; i < dataArr.Length; i++)
             {
                 outputStr += (dataArr[i].ToString("X4")+" ");
@@ -537,11 +536,10 @@ namespace WelraRex
         private void btnClearOneIRDataInLib_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 devQty = 0x21;
+            UInt16 modIndex = 0x21;
 
-            // 0x21 is passed here under the name devQty, the same value used as noOfWORD for the
-            // summary calls.
-            rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), devQty);
+            // 0x21 is the same module index the summary calls pass.
+            rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), modIndex);
             if (rtn != 0)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(),"IR_ClearOneIRLrnDataInAPI Error");

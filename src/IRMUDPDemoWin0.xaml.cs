@@ -154,7 +154,7 @@ namespace WelraRex
             cboIrCmdNameArr.SelectedIndex = 0;
 
             // For example
-            UInt16 st00 = 33;
+            UInt16 modIndex = 33;
             UInt16[] dataArr = new UInt16[13];// Allocate memory space first
             // Each assignment also updates IrCmdSummaryArr, so the device-to-command lookup works
             // before any summary has been fetched.
@@ -166,7 +166,7 @@ namespace WelraRex
             dataArr[4] = (UInt16)(IrCmdSummaryArr[4] = (UInt16)3);
             
             // Use the "store summary IR cmd feature" API and set summary data mentioned above.
-            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(st00, dataArr, (UInt16)dataArr.Length);
+            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)dataArr.Length);
 
             // Commands are numbered 1-based and run on across devices. Device k starts just after
             // the commands of every earlier device. For example, device 2 (case 1) gets commands 2
@@ -535,11 +535,11 @@ namespace WelraRex
         {
             // 0x21 is the same value (33) used in the load handler. The get and set calls must
             // agree on it.
-            UInt16 st00 = 0x21;
+            UInt16 modIndex = 0x21;
             UInt16[] dataArr = new UInt16[13];
             string msg = string.Empty;
 
-            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(st00, dataArr, (UInt16)dataArr.Length);
+            GaltaRiaCharpLib.IR_GetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)dataArr.Length);
             for (int i = 0; i < dataArr.Length; i++)
             {
                 if (i == dataArr.Length - 1)
@@ -576,7 +576,7 @@ namespace WelraRex
 
         private void btnSetIRCmdSummaryBuff_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            UInt16 st00 = 0x21;
+            UInt16 modIndex = 0x21;
             UInt16[] dataArr = new UInt16[13];
             string msg = string.Empty;
 
@@ -600,7 +600,7 @@ namespace WelraRex
 
             // Writes only to the library buffer. The module is written by the Step 6 Set Summary
             // button.
-            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(st00, dataArr, (UInt16)dataArr.Length);
+            GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)dataArr.Length);
 
             for (int i = 0; i < dataArr.Length; i++)
             {
@@ -767,9 +767,9 @@ namespace WelraRex
         private void btnClearOneIRDataInLib_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // 33 is the same value used for the summary calls.
-            UInt16 IrDevNo = 33;
+            UInt16 modIndex = 33;
             int index = cboIrCmdNameArr.SelectedIndex;
-            int rtn = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((UInt16)(index + 1), IrDevNo);
+            int rtn = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((UInt16)(index + 1), modIndex);
             if (rtn != 0) System.Windows.MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(), "IR_ClearOneIRLrnDataInAPI Error");
             cboIrCmdNameArr_DropDownClosed(sender, e);
         }
@@ -777,7 +777,7 @@ namespace WelraRex
         private void btnSetIRCmdSummary_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 IrDevNo = 33;
+            UInt16 modIndex = 33;
 
             System.Windows.MessageBoxResult msgRtn;
             // This dialog text names the Step 4 button that the handler calls on the next lines.
@@ -791,7 +791,7 @@ namespace WelraRex
             // Pushes the current Step 4 box values into the buffer first. Empty boxes throw here,
             // before the module write.
             btnSetIRCmdSummaryBuff_Click(sender, e);
-            rtn = GaltaRiaCharpLib.IR_MUDP_SetIRCmdSummary(socketHandle, IrDevNo);
+            rtn = GaltaRiaCharpLib.IR_MUDP_SetIRCmdSummary(socketHandle, modIndex);
             txtSetIRCmdSummaryRtn.Text = rtn.ToString();
         }
 
@@ -841,12 +841,12 @@ namespace WelraRex
         private void btnGetIRCmdSummary_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rtn = 0;
-            UInt16 IrDevNo = 33;
+            UInt16 modIndex = 33;
             UInt16[] dataArr = new UInt16[13];
             string msg = string.Empty;
 
             // The array is copied into the local state even when rtn is not zero.
-            rtn = GaltaRiaCharpLib.IR_MUDP_GetIRCmdSummary(socketHandle, IrDevNo, dataArr, (UInt16)dataArr.Length);
+            rtn = GaltaRiaCharpLib.IR_MUDP_GetIRCmdSummary(socketHandle, modIndex, dataArr, (UInt16)dataArr.Length);
             for (int i = 0; i < dataArr.Length; i++)
             {
                 if (i == dataArr.Length - 1)
