@@ -819,9 +819,9 @@ namespace WelraRex
         private void btnSetIrDevCmdNameInBuffer_Click(object sender, RoutedEventArgs e)
         {
             byte[] setDeviceNameinBuf = Encoding.UTF8.GetBytes(txtIRDevNameSet.Text);
-            byte[] serCmdNameinBuf = Encoding.UTF8.GetBytes(txtIRCmdNameSet.Text);
+            byte[] setCmdNameinBuf = Encoding.UTF8.GetBytes(txtIRCmdNameSet.Text);
             
-            GaltaRiaCharpLib.IR_SetIrDevCmdNameInBuffer((ushort)(cboIRCmdNo2.SelectedIndex + 1), setDeviceNameinBuf, (ushort)setDeviceNameinBuf.Length, serCmdNameinBuf, (ushort)serCmdNameinBuf.Length);
+            GaltaRiaCharpLib.IR_SetIrDevCmdNameInBuffer((ushort)(cboIRCmdNo2.SelectedIndex + 1), setDeviceNameinBuf, (ushort)setDeviceNameinBuf.Length, setCmdNameinBuf, (ushort)setCmdNameinBuf.Length);
         }
         #endregion
 
@@ -889,7 +889,7 @@ namespace WelraRex
             byte[] GetCmdNameinBuf = new byte[100];
 
             ushort realDevLen = 0, realCmdLen = 0;
-            ushort awayMode = 0;
+            ushort irCmdNo = 0;
 
             // Reloads the summary first so the loops below use the counts currently held in the
             // library buffer.
@@ -898,14 +898,14 @@ namespace WelraRex
             cboDeviceName.Items.Clear();
             cboIrCmdNameArr.Items.Clear();
 
-            // Command numbers run 1-based and consecutively across devices, so awayMode keeps
+            // Command numbers run 1-based and consecutively across devices, so irCmdNo keeps
             // counting between devices instead of restarting at each one.
             for (int i = 0; i < IrCmdSummaryArr[0]; i++)
             {
                 for (int j = 0; j < IrCmdSummaryArr[i + 2]; j++)
                 {
-                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer((ushort)(++awayMode), GetDeviceNameinBuf, (ushort)GetDeviceNameinBuf.Length, ref realDevLen, GetCmdNameinBuf, (ushort)GetCmdNameinBuf.Length, ref realCmdLen);
-                    cboIrCmdNameArr.Items.Add(awayMode.ToString() + "_" + System.Text.Encoding.UTF8.GetString(GetCmdNameinBuf, 0, (int)realCmdLen));
+                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer((ushort)(++irCmdNo), GetDeviceNameinBuf, (ushort)GetDeviceNameinBuf.Length, ref realDevLen, GetCmdNameinBuf, (ushort)GetCmdNameinBuf.Length, ref realCmdLen);
+                    cboIrCmdNameArr.Items.Add(irCmdNo.ToString() + "_" + System.Text.Encoding.UTF8.GetString(GetCmdNameinBuf, 0, (int)realCmdLen));
 
                 }
                 // The device name shown is the one read with that device's last command; a device

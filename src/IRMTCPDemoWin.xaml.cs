@@ -177,7 +177,7 @@ namespace WelraRex
         {
             int i;
             int nicQty = 0;
-            int nicValidFlag = 0;
+            int nicDescLen = 0;
             UInt32 nicIP = 0;
             byte[] nicDescBuf = new byte[133];
             string s;
@@ -188,10 +188,10 @@ namespace WelraRex
             // NIC indexes run from 0 to nicQty − 1 and are passed as a byte.
             for (i = 0; i < nicQty; i++)
             {
-                GALTARIA_Class2.IR_GetNICInfo((byte)(i), nicDescBuf, nicDescBuf.Length, ref nicValidFlag, ref nicIP);
+                GALTARIA_Class2.IR_GetNICInfo((byte)(i), nicDescBuf, nicDescBuf.Length, ref nicDescLen, ref nicIP);
                 // Only the description length the library returns is decoded, so bytes after the
                 // description text do not appear in the message.
-                s = string.Format("NIC IPAddr = 0x" + nicIP.ToString("X") + "\nNIC Description = {0}", Encoding.ASCII.GetString(nicDescBuf, 0, nicValidFlag));
+                s = string.Format("NIC IPAddr = 0x" + nicIP.ToString("X") + "\nNIC Description = {0}", Encoding.ASCII.GetString(nicDescBuf, 0, nicDescLen));
                 MessageBox.Show(s, "Check NIC Result");
 
                 MessageBox.Show(nicIP.ToString("X"), "IPAddr");
@@ -823,12 +823,12 @@ namespace WelraRex
         private void btnGetModuleInfo_Click(object sender, RoutedEventArgs e)
         {
             // Module indexes 0 to 9 come from the combo, and the text is parsed as the index.
-            UInt16 udxMod = UInt16.Parse(cboModuleInfoIndex.Text);
+            UInt16 index = UInt16.Parse(cboModuleInfoIndex.Text);
             GALTARIA_Class2.SearchRespEth mParams = new GALTARIA_Class2.SearchRespEth();
 
             mbNetID = byte.Parse(cboMBNetID1.Text);
 
-            GALTARIA_Class2.IR_EthGetSearchModuleInfo(udxMod, ref mParams);
+            GALTARIA_Class2.IR_EthGetSearchModuleInfo(index, ref mParams);
 
             //-> Manual DHCP item index
             //-> 0=Static, 1=DHCP

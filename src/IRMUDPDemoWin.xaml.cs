@@ -190,21 +190,21 @@ namespace WelraRex
 
         private void btnUDPTestRecvT_Click(object sender, RoutedEventArgs e)
         {
-            byte[] tcpRecvBuffer = new byte[20];
+            byte[] recvBuffer = new byte[20];
             int recvLen = 0;
 
             // This recomputes serverIP but the receive call below does not use it.
             serverIP = UInt32.Parse(txtIPConnByte0.Text) << 24 | UInt32.Parse(txtIPConnByte1.Text) << 16 | UInt32.Parse(txtIPConnByte2.Text) << 8 | UInt32.Parse(txtIPConnByte3.Text);
-            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
+            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT(socketUDPHandle, recvBuffer, (UInt16)(recvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
             MessageBox.Show("recvT rtn = " + rtn.ToString() + "\n recvLen = " + recvLen.ToString());
         }
 
         private void btnUDPTestRecvT1_Click(object sender, RoutedEventArgs e)
         {
-            byte[] tcpRecvBuffer = new byte[20];
+            byte[] recvBuffer = new byte[20];
             int recvLen = 0;
 
-            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT1(socketUDPHandle, tcpRecvBuffer, (UInt16)(tcpRecvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
+            int rtn = GALTARIA_Class2.IR_MUDP_ReceiveT1(socketUDPHandle, recvBuffer, (UInt16)(recvBuffer.Length), ref recvLen, int.Parse(txtRecvTout.Text));
             MessageBox.Show("recvT rtn = " + rtn.ToString() + "\n recvLen = " + recvLen.ToString());
         }
 

@@ -224,11 +224,11 @@ namespace WelraRex
             // The 128 + 5 size is passed as the buffer capacity. Only the returned description
             // length is decoded as ASCII.
             byte[] info = new byte[128 + 5];
-            Int32 pnStructLen = 0;
+            Int32 nicDescLen = 0;
             UInt32 ipv4 = 0;
             for (byte nicNo = 0; nicNo < cnt; nicNo++)
             {
-                GaltaRiaCharpLib.IR_GetNICInfo(nicNo, info, info.Length, ref pnStructLen, ref ipv4);
+                GaltaRiaCharpLib.IR_GetNICInfo(nicNo, info, info.Length, ref nicDescLen, ref ipv4);
 
                 // The IPv4 address comes most significant byte first: b3 is the first dotted
                 // octet. For example, 0xC0A80101 gives 192.168.1.1.
@@ -242,7 +242,7 @@ namespace WelraRex
                                             b3.ToString() + "." + b2.ToString() + "." + b1.ToString() + "." + b0.ToString() +
                                             "\n" +
                                             "NIC Description = {0}",
-                                            System.Text.Encoding.ASCII.GetString(info, 0, pnStructLen));
+                                            System.Text.Encoding.ASCII.GetString(info, 0, nicDescLen));
                 System.Windows.MessageBox.Show(msg, "Check NIC Result");
             }
         }
@@ -437,7 +437,7 @@ namespace WelraRex
         private void btnMUDPSetBasicSettings_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rtn = 0;
-            uint retVal = 0;
+            uint ipAddr = 0;
             // The write action index is sent as a byte, so -1 would become 255. Returning here
             // prevents that.
             if (cboWriteAction.SelectedIndex == -1)
@@ -454,23 +454,23 @@ namespace WelraRex
             // Addr Type
             basicSetting.ucAddrType = (byte)cboAddrType.SelectedIndex;
             // IP
-            retVal  = uint.Parse(txtIPByte3.Text) |
+            ipAddr  = uint.Parse(txtIPByte3.Text) |
                       uint.Parse(txtIPByte2.Text) << 8 |
                       uint.Parse(txtIPByte1.Text) << 16 |
                       uint.Parse(txtIPByte0.Text) << 24;
-            basicSetting.ulIPAddr = retVal;
+            basicSetting.ulIPAddr = ipAddr;
             // Mask
-            retVal = uint.Parse(txtMaskByte3.Text) |
+            ipAddr = uint.Parse(txtMaskByte3.Text) |
                      uint.Parse(txtMaskByte2.Text) << 8 |
                      uint.Parse(txtMaskByte1.Text) << 16 |
                      uint.Parse(txtMaskByte0.Text) << 24;
-            basicSetting.ulMaskAddr = retVal;
+            basicSetting.ulMaskAddr = ipAddr;
             // GW
-            retVal = uint.Parse(txtGWByte3.Text) |
+            ipAddr = uint.Parse(txtGWByte3.Text) |
                      uint.Parse(txtGWByte2.Text) << 8 |
                      uint.Parse(txtGWByte1.Text) << 16 |
                      uint.Parse(txtGWByte0.Text) << 24;
-            basicSetting.ulGWAddr = retVal;
+            basicSetting.ulGWAddr = ipAddr;
             // NetID
             basicSetting.ucNetID = (byte)(cboMBNetID.SelectedIndex + 1);
             // Idle timeout

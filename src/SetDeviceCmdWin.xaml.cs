@@ -256,7 +256,7 @@ namespace WelraRex
         {
             // tabItemStep2
 
-            int cboStep2LongDeviceIndex = cboStep3LongDevice.SelectedIndex;
+            int cboStep3LongDeviceIndex = cboStep3LongDevice.SelectedIndex;
 
             int itemQty = 0;
             int prevNum = 0, ldCmdQtyLtemp = 0, currPosition = 0, currNum = 0;
@@ -357,7 +357,7 @@ namespace WelraRex
 
             // The step 3 lists are rebuilt for the first device, because the command counts and
             // the flat layout may have changed.
-            if (cboStep2LongDeviceIndex > -1)
+            if (cboStep3LongDeviceIndex > -1)
             {
                 cboStep3LongDevice.SelectedIndex = 0;
                 cboStep3LongCmdItm.Items.Clear();
@@ -392,9 +392,9 @@ namespace WelraRex
         private void btnStep3Previous_Click(object sender, RoutedEventArgs e)
         {
             // tabItemStep3
-            int cboStep3LongDeviceIndex = cboStep2LongDevice.SelectedIndex;
+            int cboStep2LongDeviceIndex = cboStep2LongDevice.SelectedIndex;
 
-            if (cboStep3LongDeviceIndex > -1)
+            if (cboStep2LongDeviceIndex > -1)
             {
                 cboStep2LongDevice.SelectedIndex = 0;
             }
