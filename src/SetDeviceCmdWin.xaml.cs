@@ -78,23 +78,22 @@ namespace WelraRex
             _cmdPartsArrTemp2 = new int[_win1.CONST_LCMD_QTY_MAX];
 
 
-            string str = "";
-            int i, aaa;
+            int i;
 
-            _lDeviceQtyTemp2 = aaa = _win1.LDeviceQty;
-            _lDeviceQtyTemp = aaa;
+            _lDeviceQtyTemp2 = _win1.LDeviceQty;
+            _lDeviceQtyTemp = _win1.LDeviceQty;
             for (i = 0; i < _win1.CONST_LDEVICE_QTY_MAX; i++)
             {
-                _longDeviceNamesTemp2[i] = _longDeviceNamesTemp[i] = str = _win1.LongDeviceNames[i];
-                _longDeviceCmdQtyTemp2[i] = _longDeviceCmdQtyTemp[i] = aaa = _win1.LongDeviceCmdQty[i];
+                _longDeviceNamesTemp2[i] = _longDeviceNamesTemp[i] = _win1.LongDeviceNames[i];
+                _longDeviceCmdQtyTemp2[i] = _longDeviceCmdQtyTemp[i] = _win1.LongDeviceCmdQty[i];
             }
             for (i = 0; i < _win1.CONST_LCMD_QTY_MAX; i++)
             {
-                _longCmdNamesTemp2[i] = _longCmdNamesTemp[i] = str = _win1.LongCmdNames[i];
+                _longCmdNamesTemp2[i] = _longCmdNamesTemp[i] = _win1.LongCmdNames[i];
                 _cmdLearnArrTemp2[i] = _cmdLearnArrTemp[i] = _win1.cmdLearnArr[i];
-                _cmdPartsArrTemp2[i] = _cmdPartsArrTemp[i] = aaa = _win1.cmdPartsArr[i];
+                _cmdPartsArrTemp2[i] = _cmdPartsArrTemp[i] = _win1.cmdPartsArr[i];
             }
-            _lCmdQtyTemp2 = _lCmdQtyTemp = aaa = _win1.LCmdQty;
+            _lCmdQtyTemp2 = _lCmdQtyTemp = _win1.LCmdQty;
 
             _currTabItemIndex = 0;
             _tabStep1SetFlag = false;
@@ -159,9 +158,6 @@ namespace WelraRex
                 }
             }
 
-            string str;
-            int aaa;
-
             // With zero devices the later steps have nothing to edit, so their inputs are disabled
             // and both copies are emptied.
             if (cboStep1LongDeviceQty.SelectedIndex == 0)
@@ -176,17 +172,17 @@ namespace WelraRex
 
                 for (i = 0; i < _lDeviceQtyTemp2; i++)
                 {
-                    _longDeviceNamesTemp2[i] = _longDeviceNamesTemp[i] = str = "LDevice";
-                    _longDeviceCmdQtyTemp2[i] = _longDeviceCmdQtyTemp[i] = aaa = 0;
+                    _longDeviceNamesTemp2[i] = _longDeviceNamesTemp[i] = "LDevice";
+                    _longDeviceCmdQtyTemp2[i] = _longDeviceCmdQtyTemp[i] = 0;
                 }
                 for (i = 0; i < _lCmdQtyTemp2; i++)
                 {
-                    _longCmdNamesTemp2[i] = _longCmdNamesTemp[i] = str = "LCommand";
+                    _longCmdNamesTemp2[i] = _longCmdNamesTemp[i] = "LCommand";
                     _cmdLearnArrTemp2[i] = _cmdLearnArrTemp[i] = string.Empty;
-                    _cmdPartsArrTemp2[i] = _cmdPartsArrTemp[i] = aaa = 0;
+                    _cmdPartsArrTemp2[i] = _cmdPartsArrTemp[i] = 0;
                 }
-                _lDeviceQtyTemp = _lDeviceQtyTemp2 = aaa = 0;
-                _lCmdQtyTemp = _lCmdQtyTemp2 = aaa = 0;
+                _lDeviceQtyTemp = _lDeviceQtyTemp2 = 0;
+                _lCmdQtyTemp = _lCmdQtyTemp2 = 0;
             }
             else
             {
@@ -206,7 +202,7 @@ namespace WelraRex
                     _lCmdQtyTemp = 0;
                     for (i = 0; i < _lDeviceQtyTemp; i++)
                     {
-                        _lCmdQtyTemp += aaa = _longDeviceCmdQtyTemp[i] = _longDeviceCmdQtyTemp2[i];
+                        _lCmdQtyTemp += _longDeviceCmdQtyTemp[i] = _longDeviceCmdQtyTemp2[i];
                         _longDeviceNamesTemp[i] = _longDeviceNamesTemp2[i];
                     }
                     for (i = 0; i < _lCmdQtyTemp; i++)
@@ -263,7 +259,7 @@ namespace WelraRex
             string str = null;
 
             bool oneChangeFlag = false;
-            short[] cmdChangeArr = new short[11];
+            short[] cmdChangeArr = new short[_win1.CONST_LDEVICE_QTY_MAX];
 
             if (!_tabStep2SetFlag)
             {
@@ -271,7 +267,7 @@ namespace WelraRex
             }
             _tabStep2SetFlag = false;
 
-            // Find Chanag flag
+            // Find the changed command counts
             for (int i = 0; i < _lDeviceQtyTemp; i++)
             {
                 if (_longDeviceCmdQtyTemp[i] > _longDeviceCmdQtyTemp2[i])
