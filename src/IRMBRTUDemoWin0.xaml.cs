@@ -434,7 +434,7 @@ namespace WelraRex
 
             for (int i = 0; i < NICNum; i++)
             {
-                GaltaRiaCharpLib.IR_GetNICInfo((byte)i, buf, (int)buf.Length, ref bufRealLen, ref ipAddr);
+                GaltaRiaCharpLib.IR_GetNICInfo((byte)i, buf, buf.Length, ref bufRealLen, ref ipAddr);
 
                 // The address is taken highest byte first, so the first printed octet comes from
                 // bits 24 to 31.
@@ -807,8 +807,8 @@ namespace WelraRex
             // are not shown.
             GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer((ushort)(cboIRCmdNo2.SelectedIndex + 1), GetDeviceNameinBuf, (ushort)GetDeviceNameinBuf.Length, ref realDevLen, GetCmdNameinBuf, (ushort)GetCmdNameinBuf.Length, ref realCmdLen);
 
-            txtIRDevNameGet.Text = Encoding.UTF8.GetString(GetDeviceNameinBuf, 0, (int)realDevLen);
-            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(GetCmdNameinBuf, 0, (int)realCmdLen);
+            txtIRDevNameGet.Text = Encoding.UTF8.GetString(GetDeviceNameinBuf, 0, realDevLen);
+            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(GetCmdNameinBuf, 0, realCmdLen);
         }
 
         /// <summary>
@@ -904,13 +904,13 @@ namespace WelraRex
             {
                 for (int j = 0; j < IrCmdSummaryArr[i + 2]; j++)
                 {
-                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer((ushort)(++irCmdNo), GetDeviceNameinBuf, (ushort)GetDeviceNameinBuf.Length, ref realDevLen, GetCmdNameinBuf, (ushort)GetCmdNameinBuf.Length, ref realCmdLen);
-                    cboIrCmdNameArr.Items.Add(irCmdNo.ToString() + "_" + System.Text.Encoding.UTF8.GetString(GetCmdNameinBuf, 0, (int)realCmdLen));
+                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer(++irCmdNo, GetDeviceNameinBuf, (ushort)GetDeviceNameinBuf.Length, ref realDevLen, GetCmdNameinBuf, (ushort)GetCmdNameinBuf.Length, ref realCmdLen);
+                    cboIrCmdNameArr.Items.Add(irCmdNo.ToString() + "_" + System.Text.Encoding.UTF8.GetString(GetCmdNameinBuf, 0, realCmdLen));
 
                 }
                 // The device name shown is the one read with that device's last command; a device
                 // whose count is zero gets the name left over from the previous read.
-                cboDeviceName.Items.Add((i + 1).ToString() + "_" + Encoding.UTF8.GetString(GetDeviceNameinBuf, 0, (int)realDevLen));
+                cboDeviceName.Items.Add((i + 1).ToString() + "_" + Encoding.UTF8.GetString(GetDeviceNameinBuf, 0, realDevLen));
             }
 
             // Setting both indexes on an empty list would select nothing, so selection is left

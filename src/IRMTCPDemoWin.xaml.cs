@@ -24,7 +24,7 @@ namespace WelraRex
         /// <summary>
         /// Overwritten by the connect and UDP handlers before they use it.
         /// </summary>
-        UInt32 serverIP = (UInt32)0xe10fa8c0;
+        UInt32 serverIP = 0xe10fa8c0;
         /// <summary>
         /// Maps output-channel combo index to the value sent. Index 2, shown as "1 + 2", sends 3.
         /// </summary>
@@ -133,11 +133,11 @@ namespace WelraRex
         private void btnTCPNew1_Click(object sender, RoutedEventArgs e)
         {
             UInt32 adapterIP = 0xc0a80f7c;  // 192.168.15.124
-            adapterIP = (UInt32)(
-                ((UInt32)(uint.Parse(txtIPNICByte0.Text)) << 24) |
-                ((UInt32)(uint.Parse(txtIPNICByte1.Text)) << 16) |
-                ((UInt32)(uint.Parse(txtIPNICByte2.Text)) << 8) |
-                ((UInt32)(uint.Parse(txtIPNICByte3.Text))));
+            adapterIP = (
+                (uint.Parse(txtIPNICByte0.Text) << 24) |
+                (uint.Parse(txtIPNICByte1.Text) << 16) |
+                (uint.Parse(txtIPNICByte2.Text) << 8) |
+                uint.Parse(txtIPNICByte3.Text));
 
             socketHandle = GALTARIA_Class2.IR_MTCP_TCPNew1(adapterIP);
             MessageBox.Show("Socket handle = " + socketHandle.ToString());
@@ -152,10 +152,10 @@ namespace WelraRex
         private void btnTCPConnect_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
-            serverIP = (UInt32)(((UInt32)(uint.Parse(txtIPConnByte3.Text))) |
-                                ((UInt32)(uint.Parse(txtIPConnByte2.Text)) << 8) |
-                                ((UInt32)(uint.Parse(txtIPConnByte1.Text)) << 16) |
-                                ((UInt32)(uint.Parse(txtIPConnByte0.Text)) << 24));
+            serverIP = (uint.Parse(txtIPConnByte3.Text) |
+                                (uint.Parse(txtIPConnByte2.Text) << 8) |
+                                (uint.Parse(txtIPConnByte1.Text) << 16) |
+                                (uint.Parse(txtIPConnByte0.Text) << 24));
             rtn = GALTARIA_Class2.IR_MTCP_Connect(socketHandle, serverIP, 1, UInt16.Parse(txtConnTout.Text));
             MessageBox.Show("Connect rtn = " + rtn.ToString());
         }
@@ -399,7 +399,7 @@ namespace WelraRex
             mParams.ucNetID = (byte)(cboMBNetID.SelectedIndex + 1);
 
             //———— Idle timeout
-            mParams.ulIdleTOut = (UInt32)UInt32.Parse(txtIdleTOut.Text);
+            mParams.ulIdleTOut = UInt32.Parse(txtIdleTOut.Text);
 
             //—— Gap time
             mParams.usGapTime = UInt16.Parse(txtGapTime.Text);
@@ -448,17 +448,17 @@ namespace WelraRex
         {
             UInt32 adapterIP = 0xc0a80f7b;   // 192.168.15.123
 
-            adapterIP = (UInt32)(
-                ((UInt32)(uint.Parse(txtIPNICByte0.Text)) << 24) |
-                ((UInt32)(uint.Parse(txtIPNICByte1.Text)) << 16) |
-                ((UInt32)(uint.Parse(txtIPNICByte2.Text)) << 8) |
-                ((UInt32)(uint.Parse(txtIPNICByte3.Text))));
+            adapterIP = (
+                (uint.Parse(txtIPNICByte0.Text) << 24) |
+                (uint.Parse(txtIPNICByte1.Text) << 16) |
+                (uint.Parse(txtIPNICByte2.Text) << 8) |
+                uint.Parse(txtIPNICByte3.Text));
 
-            serverIP = (UInt32)(
-                ((UInt32)(uint.Parse(txtIPConnByte0.Text)) << 24) |
-                ((UInt32)(uint.Parse(txtIPConnByte1.Text)) << 16) |
-                ((UInt32)(uint.Parse(txtIPConnByte2.Text)) << 8) |
-                ((UInt32)(uint.Parse(txtIPConnByte3.Text))));
+            serverIP = (
+                (uint.Parse(txtIPConnByte0.Text) << 24) |
+                (uint.Parse(txtIPConnByte1.Text) << 16) |
+                (uint.Parse(txtIPConnByte2.Text) << 8) |
+                uint.Parse(txtIPConnByte3.Text));
 
             // The UDP handle is opened on the chosen NIC address and bound to the module address
             // and Net ID given in the network section.
@@ -637,19 +637,19 @@ namespace WelraRex
 
             // UInt16.Parse accepts 0 to 65535 here, a wider range than the module summary path
             // accepts.
-            dataArr[0] = (UInt16)(UInt16.Parse(txtDeviceQty.Text));
-            dataArr[1] = (UInt16)(UInt16.Parse(txtIRCmdQtyTotal.Text));
-            dataArr[2] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice1.Text));
-            dataArr[3] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice2.Text));
-            dataArr[4] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice3.Text));
-            dataArr[5] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice4.Text));
-            dataArr[6] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice5.Text));
-            dataArr[7] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice6.Text));
-            dataArr[8] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice7.Text));
-            dataArr[9] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice8.Text));
-            dataArr[10] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice9.Text));
-            dataArr[11] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice10.Text));
-            dataArr[12] = (UInt16)(UInt16.Parse(txtIRCmdQtyDevice11.Text));
+            dataArr[0] = UInt16.Parse(txtDeviceQty.Text);
+            dataArr[1] = UInt16.Parse(txtIRCmdQtyTotal.Text);
+            dataArr[2] = UInt16.Parse(txtIRCmdQtyDevice1.Text);
+            dataArr[3] = UInt16.Parse(txtIRCmdQtyDevice2.Text);
+            dataArr[4] = UInt16.Parse(txtIRCmdQtyDevice3.Text);
+            dataArr[5] = UInt16.Parse(txtIRCmdQtyDevice4.Text);
+            dataArr[6] = UInt16.Parse(txtIRCmdQtyDevice5.Text);
+            dataArr[7] = UInt16.Parse(txtIRCmdQtyDevice6.Text);
+            dataArr[8] = UInt16.Parse(txtIRCmdQtyDevice7.Text);
+            dataArr[9] = UInt16.Parse(txtIRCmdQtyDevice8.Text);
+            dataArr[10] = UInt16.Parse(txtIRCmdQtyDevice9.Text);
+            dataArr[11] = UInt16.Parse(txtIRCmdQtyDevice10.Text);
+            dataArr[12] = UInt16.Parse(txtIRCmdQtyDevice11.Text);
 
             rtn = GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)(dataArr.Length));
 
@@ -735,8 +735,8 @@ namespace WelraRex
                                                             usrCmdName, (ushort)(usrCmdName.Length), ref usrCmdNameLen);
             // Only the returned length is decoded, so unused trailing bytes of the 100-byte buffer
             // do not reach the text.
-            txtIRDevNameGet.Text = Encoding.UTF8.GetString(usrDevName, 0, (int)usrDevNameLen);
-            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(usrCmdName, 0, (int)usrCmdNameLen);
+            txtIRDevNameGet.Text = Encoding.UTF8.GetString(usrDevName, 0, usrDevNameLen);
+            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(usrCmdName, 0, usrCmdNameLen);
         }
 
         private void btnSetIrDevCmdNameInBuffer_Click(object sender, RoutedEventArgs e)
@@ -809,11 +809,11 @@ namespace WelraRex
         {
             byte countOfModules = 0;
             UInt32 nicIP = 0xc0a80f7c;
-            nicIP = (UInt32)(
-                ((UInt32)(uint.Parse(txtIPNICByte0.Text)) << 24) |
-                ((UInt32)(uint.Parse(txtIPNICByte1.Text)) << 16) |
-                ((UInt32)(uint.Parse(txtIPNICByte2.Text)) << 8) |
-                ((UInt32)(uint.Parse(txtIPNICByte3.Text))));
+            nicIP = (
+                (uint.Parse(txtIPNICByte0.Text) << 24) |
+                (uint.Parse(txtIPNICByte1.Text) << 16) |
+                (uint.Parse(txtIPNICByte2.Text) << 8) |
+                uint.Parse(txtIPNICByte3.Text));
             GALTARIA_Class2.IR_EthSearchModules(nicIP, ref countOfModules, 500);
             MessageBox.Show("Count of IR modules = " + countOfModules.ToString());
         }

@@ -243,7 +243,7 @@ namespace WelraRex
 
             ipNic = (uint.Parse(txtIPNICByte0.Text) << 24) | (uint.Parse(txtIPNICByte1.Text) << 16) | (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text);
 
-            GaltaRiaCharpLib.IR_EthSearchModules(ipNic, ref numOfFoundMod, ((ushort)500));
+            GaltaRiaCharpLib.IR_EthSearchModules(ipNic, ref numOfFoundMod, 500);
 
             MessageBox.Show("Number of IR modules = " + numOfFoundMod);
         }
@@ -284,7 +284,7 @@ namespace WelraRex
             txtGWByte2_S.Text = ((byte)(searchResp.ulGWAddr >> 8)).ToString();
             txtGWByte3_S.Text = ((byte)(searchResp.ulGWAddr >> 0)).ToString();
             // Net ID 1 to 247 maps to combo index 0 to 246.
-            cboMBNetID_S.SelectedIndex = (int)(searchResp.ucNetID - 1);
+            cboMBNetID_S.SelectedIndex = searchResp.ucNetID - 1;
             txtIdleTOut_S.Text = searchResp.ulIdleTOut.ToString();
             // Only the low three bytes form the version: 0x010203 shows as 1.2.3.
             txtFwVer_S.Text = ((byte)(searchResp.ulFwVer >> 16)).ToString() + "." + ((byte)(searchResp.ulFwVer >> 8)).ToString() + "." + ((byte)(searchResp.ulFwVer >> 0)).ToString();
@@ -357,7 +357,7 @@ namespace WelraRex
             // Written in reverse order, but the packing is the same as elsewhere: Byte0 is the
             // most significant octet.
             serverIP = uint.Parse(txtIPConnByte3.Text) | (uint.Parse(txtIPConnByte2.Text) << 8) | (uint.Parse(txtIPConnByte1.Text) << 16) | (uint.Parse(txtIPConnByte0.Text) << 24);
-            int retVal = GaltaRiaCharpLib.IR_MTCP_Connect(socketHandle, serverIP, (byte)1, ushort.Parse(txtConnTout.Text));
+            int retVal = GaltaRiaCharpLib.IR_MTCP_Connect(socketHandle, serverIP, 1, ushort.Parse(txtConnTout.Text));
 
             // 0 is success and 45 is reported as a timeout. Any other value is shown as a general
             // error.
@@ -448,7 +448,7 @@ namespace WelraRex
                 txtGWByte3.Text = ((byte)(currBasicSettings.ulGWAddr >> 0)).ToString();
 
                 // Net ID 1 to 247 maps to combo index 0 to 246.
-                cboMBNetID.SelectedIndex = (int)(currBasicSettings.ucNetID - 1);
+                cboMBNetID.SelectedIndex = currBasicSettings.ucNetID - 1;
                 txtIdleTOut.Text = currBasicSettings.ulIdleTOut.ToString();
                 txtGapTime.Text = currBasicSettings.usGapTime.ToString();
 
@@ -773,7 +773,7 @@ namespace WelraRex
         #region Step 5.1 IR_MTcpLrnModeSet
         private void btnMTcpLrnON_Click(object sender, RoutedEventArgs e)
         {
-            int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, (byte)(0x1));
+            int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, 0x1);
 
             if(retVal != 0)
             {
@@ -782,7 +782,7 @@ namespace WelraRex
         }
         private void btnMTcpLrnOFF_Click(object sender, RoutedEventArgs e)
         {
-            int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, (byte)(0x0));
+            int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, 0x0);
 
             if (retVal != 0)
             {

@@ -559,8 +559,8 @@ namespace WelraRex
             rtn = GALTARIA_Class2.IR_GetIrDevCmdNameInBuffer((UInt16)(cboIRCmdNo2.SelectedIndex + 1), bIrDevName, (UInt16)(bIrDevName.Length), ref usGetIrDevNameLen, bIrCmdName, (UInt16)(bIrCmdName.Length), ref usGetIrCmdNameLen);
             // Only the length the library reports is decoded, so trailing bytes of the 100-byte
             // buffers are ignored. A reported length over 100 makes GetString throw.
-            txtIRDevNameGet.Text = Encoding.UTF8.GetString(bIrDevName, 0, (int)usGetIrDevNameLen);
-            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(bIrCmdName, 0, (int)usGetIrCmdNameLen);
+            txtIRDevNameGet.Text = Encoding.UTF8.GetString(bIrDevName, 0, usGetIrDevNameLen);
+            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(bIrCmdName, 0, usGetIrCmdNameLen);
         }
 
         private void btnSetIrDevCmdNameInBuffer_Click(object sender, RoutedEventArgs e)

@@ -158,12 +158,12 @@ namespace WelraRex
             UInt16[] dataArr = new UInt16[13];// Allocate memory space first
             // Each assignment also updates IrCmdSummaryArr, so the device-to-command lookup works
             // before any summary has been fetched.
-            dataArr[0] = (UInt16)(IrCmdSummaryArr[0] = (UInt16)3);//Device Qty
+            dataArr[0] = (UInt16)(IrCmdSummaryArr[0] = 3);//Device Qty
             // The total (6) must equal 1 + 2 + 3, the sum of the per-device counts in [2]..[4].
-            dataArr[1] = (UInt16)(IrCmdSummaryArr[1] = (UInt16)6);//Sum of IrCmd Qty
-            dataArr[2] = (UInt16)(IrCmdSummaryArr[2] = (UInt16)1);
-            dataArr[3] = (UInt16)(IrCmdSummaryArr[3] = (UInt16)2);
-            dataArr[4] = (UInt16)(IrCmdSummaryArr[4] = (UInt16)3);
+            dataArr[1] = (UInt16)(IrCmdSummaryArr[1] = 6);//Sum of IrCmd Qty
+            dataArr[2] = (UInt16)(IrCmdSummaryArr[2] = 1);
+            dataArr[3] = (UInt16)(IrCmdSummaryArr[3] = 2);
+            dataArr[4] = (UInt16)(IrCmdSummaryArr[4] = 3);
             
             // Use the "store summary IR cmd feature" API and set summary data mentioned above.
             GaltaRiaCharpLib.IR_SetIRCmdSummaryBuffer(modIndex, dataArr, (UInt16)dataArr.Length);
@@ -704,7 +704,7 @@ namespace WelraRex
             {
                 for (int j = 0; j < IrCmdSummaryArr[i + 2]; j++)
                 {
-                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer((UInt16)(++irCmdNo),
+                    GaltaRiaCharpLib.IR_GetIrDevCmdNameInBuffer(++irCmdNo,
                                                              DevNameBuf, (UInt16)DevNameBuf.Length, ref DevNameLen,
                                                              CmdNameBuf, (UInt16)CmdNameBuf.Length, ref CmdNameLen);
                     cboIrCmdNameArr.Items.Add(irCmdNo.ToString() + "_" + System.Text.Encoding.UTF8.GetString(CmdNameBuf, 0, CmdNameLen));

@@ -389,8 +389,8 @@ namespace WelraRex
 
             // The names are decoded as UTF-8 up to the returned length. A name stored as UTF-16 by
             // btnSetDevCmdName_Click will not read back as the same text.
-            txtIRDeviceNameGet.Text = Encoding.UTF8.GetString(devName, 0, (int)(devNameLen));
-            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(cmdName, 0, (int)(cmdNameLen));
+            txtIRDeviceNameGet.Text = Encoding.UTF8.GetString(devName, 0, devNameLen);
+            txtIRCmdNameGet.Text = Encoding.UTF8.GetString(cmdName, 0, cmdNameLen);
 
             // These dumps show all 100 bytes, including the unused tail past the returned length.
             MessageBox.Show(BitConverter.ToString(devName), "Device Name String");
