@@ -132,8 +132,7 @@ namespace WelraRex
 
         private void btnTCPNew1_Click(object sender, RoutedEventArgs e)
         {
-            UInt32 adapterIP = 0xc0a80f7c;  // 192.168.15.124
-            adapterIP = (
+            UInt32 adapterIP = (
                 (uint.Parse(txtIPNICByte0.Text) << 24) |
                 (uint.Parse(txtIPNICByte1.Text) << 16) |
                 (uint.Parse(txtIPNICByte2.Text) << 8) |
@@ -446,9 +445,7 @@ namespace WelraRex
 
         private void btnUDPInit1_Click(object sender, RoutedEventArgs e)
         {
-            UInt32 adapterIP = 0xc0a80f7b;   // 192.168.15.123
-
-            adapterIP = (
+            UInt32 adapterIP = (
                 (uint.Parse(txtIPNICByte0.Text) << 24) |
                 (uint.Parse(txtIPNICByte1.Text) << 16) |
                 (uint.Parse(txtIPNICByte2.Text) << 8) |
@@ -516,10 +513,8 @@ namespace WelraRex
         private void btnGetIRCmdAfterLrn_Click(object sender, RoutedEventArgs e)
         {
             int rtn;
-            int i;
 
             rtn = GALTARIA_Class2.IR_MTCP_GetIRCmdAfterLearn(socketHandle, (UInt16)(cboIRCmdNo.SelectedIndex + 1));
-            i = cboIrCmdNameArr.SelectedIndex;
             // Refreshes the stored-data indicator for the command chosen in cboIrCmdNameArr. The
             // code fetched above was chosen by cboIRCmdNo, so the indicator only matches it when
             // the two combos select the same number.
@@ -589,7 +584,6 @@ namespace WelraRex
             int rtn = 0;
             UInt16 modIndex = 33;
             UInt16[] cmdSummaryBuf = new UInt16[13];
-            UInt16[] cmdSummaryBuf1 = new UInt16[13];
             UInt16[] cmdSummaryBuf2 = new UInt16[13];
             byte[] cmdSummary = null;
             // Thirteen 16-bit words give 13 × 2 = 26 bytes for the hex dump.
@@ -808,8 +802,7 @@ namespace WelraRex
         private void btnSearchModule_Click(object sender, RoutedEventArgs e)
         {
             byte countOfModules = 0;
-            UInt32 nicIP = 0xc0a80f7c;
-            nicIP = (
+            UInt32 nicIP = (
                 (uint.Parse(txtIPNICByte0.Text) << 24) |
                 (uint.Parse(txtIPNICByte1.Text) << 16) |
                 (uint.Parse(txtIPNICByte2.Text) << 8) |

@@ -238,10 +238,7 @@ namespace WelraRex
         private void btnSearchModule_Click( object sender, RoutedEventArgs e )
         {
             byte numOfFoundMod = 0;
-            // This initial value is always replaced by the parse below.
-            uint ipNic = 0xC0A80F7C;    //192.168.15.124
-
-            ipNic = (uint.Parse(txtIPNICByte0.Text) << 24) | (uint.Parse(txtIPNICByte1.Text) << 16) | (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text);
+            uint ipNic = (uint.Parse(txtIPNICByte0.Text) << 24) | (uint.Parse(txtIPNICByte1.Text) << 16) | (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text);
 
             GaltaRiaCharpLib.IR_EthSearchModules(ipNic, ref numOfFoundMod, 500);
 
@@ -343,9 +340,7 @@ namespace WelraRex
         //Create a new TCP socket bound to the given NIC.
         private void btnTCPNew1_Click( object sender, RoutedEventArgs e )
         {
-            uint ipNic = 0xC0A80F7C;    //192.168.15.124
-
-            ipNic = (uint.Parse(txtIPNICByte0.Text) << 24) | (uint.Parse(txtIPNICByte1.Text) << 16) | (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text);
+            uint ipNic = (uint.Parse(txtIPNICByte0.Text) << 24) | (uint.Parse(txtIPNICByte1.Text) << 16) | (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text);
             socketHandle = GaltaRiaCharpLib.IR_MTCP_TCPNew1(ipNic);
             MessageBox.Show("Socket handle = " + socketHandle);
         }

@@ -142,10 +142,8 @@ namespace WelraRex
 
         private void btnUDPInit1_Click(object sender, RoutedEventArgs e)
         {
-            UInt32 NICIP = 0xC0A80F7B;
-
             // The NIC address uses the same Byte0-highest packing as the module address.
-            NICIP = UInt32.Parse(txtIPNICByte0.Text) << 24 | UInt32.Parse(txtIPNICByte1.Text) << 16 | UInt32.Parse(txtIPNICByte2.Text) << 8 | UInt32.Parse(txtIPNICByte3.Text);
+            UInt32 NICIP = UInt32.Parse(txtIPNICByte0.Text) << 24 | UInt32.Parse(txtIPNICByte1.Text) << 16 | UInt32.Parse(txtIPNICByte2.Text) << 8 | UInt32.Parse(txtIPNICByte3.Text);
             serverIP = UInt32.Parse(txtIPConnByte0.Text) << 24 | UInt32.Parse(txtIPConnByte1.Text) << 16 | UInt32.Parse(txtIPConnByte2.Text) << 8 | UInt32.Parse(txtIPConnByte3.Text);
             socketUDPHandle = GALTARIA_Class2.IR_MUDP_UDPNew1(NICIP, serverIP, byte.Parse(cboMBNetID1.Text));
             MessageBox.Show("UDP Socket handle = " + socketUDPHandle.ToString());
@@ -385,11 +383,9 @@ namespace WelraRex
             // Thirteen words (device qty, total cmd qty, eleven per-device qtys) are exchanged.
             UInt16 modIndex = 0x21;
             UInt16[] dataArr;
-            UInt16[] dataArr1;
             UInt16[] dataArrEnd;
 
             dataArr = new ushort[13];
-            dataArr1 = new ushort[13];
             dataArrEnd = new ushort[13];
             Byte[] dataArrByte;
             int nDataByte = dataArr.Length * 2;

@@ -250,13 +250,10 @@ namespace WelraRex
         private void btnSearchModule_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             byte cnt = 0;
-            // This initial value is always overwritten by the parsed text boxes just below.
-            uint nic_ipaddr = (uint)0xC0A801FC;
-
             // Builds a big-endian address from the four text boxes. A non-numeric box throws
             // FormatException, and a value above 255 spills into the next octet.
-            nic_ipaddr = (uint.Parse(txtIPNICByte0.Text) << 24 | (uint.Parse(txtIPNICByte1.Text)) << 16 |
-                          (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text));
+            uint nic_ipaddr = (uint.Parse(txtIPNICByte0.Text) << 24 | (uint.Parse(txtIPNICByte1.Text)) << 16 |
+                               (uint.Parse(txtIPNICByte2.Text) << 8) | uint.Parse(txtIPNICByte3.Text));
             // The last argument is the search wait passed to the library.
             GaltaRiaCharpLib.IR_EthSearchModules(nic_ipaddr, ref cnt, 500); // 300=>500
             System.Windows.MessageBox.Show("Number of IR modules = " + cnt.ToString());
@@ -357,12 +354,10 @@ namespace WelraRex
 
         private void btnUDPNew1_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // This initial value is always overwritten by the NIC text boxes just below.
-            uint locIP = (uint)0xC0A801FB;
-            locIP = ((uint.Parse(txtIPNICByte0.Text)) << 24 |
-                      (uint.Parse(txtIPNICByte1.Text)) << 16 |
-                      (uint.Parse(txtIPNICByte2.Text)) << 8 |
-                       uint.Parse(txtIPNICByte3.Text));
+            uint locIP = ((uint.Parse(txtIPNICByte0.Text)) << 24 |
+                           (uint.Parse(txtIPNICByte1.Text)) << 16 |
+                           (uint.Parse(txtIPNICByte2.Text)) << 8 |
+                            uint.Parse(txtIPNICByte3.Text));
             serverIP = ((uint.Parse(txtIPConnByte0.Text)) << 24 |
                         (uint.Parse(txtIPConnByte1.Text)) << 16 |
                         (uint.Parse(txtIPConnByte2.Text)) << 8 |

@@ -313,7 +313,6 @@ namespace WelraRex
             int rtn = 0x00;
             ushort irNo = 0x01;
             ushort[] irCmdSumm = new ushort[13];
-            ushort[] irCmdSummRev = new ushort[13];
             ushort[] irCmdSummRevChk = new ushort[13];
 
             // Each ushort takes two bytes, so the 13 summary words fill 26 bytes for the hex
@@ -429,11 +428,7 @@ namespace WelraRex
         private void btnDLIRCmdToModule_Click(object sender, RoutedEventArgs e)
         {
             // -------------------- download module / IR_DLOneIRDataToModule() -------------------
-            string inputDevName = "示範裝置";
-            string inputCmdname = "開關123";
             int rtn = 0x01;
-            byte[] newDevname = System.Text.Encoding.Unicode.GetBytes(inputDevName);
-            byte[] newCmdName = System.Text.Encoding.Unicode.GetBytes(inputCmdname);
             rtn = IR_DLOneIRDataToModule(_comPortNo, _mbID, UInt16.Parse(cboIrCmdNo.Text));
             txtDLIRCmdToModule.Text = rtn.ToString();
         }
