@@ -272,7 +272,7 @@ namespace WelraRex
             // Call library function.
             comStatus = GaltaRiaCharpLib.IR_GetComPortStatus((byte)(cboCOMPort.SelectedIndex + 1));
 
-            if (comStatus == 1)
+            if (comStatus == GaltaRiaCharpLib.IR_E_COM_STATUS_AVAIL)
             {
                 txtGetComPortStatus.Text = "Available";
             }
@@ -467,7 +467,7 @@ namespace WelraRex
             txtGetBasicSet.Text = err.ToString();
 
             #region Set the values of UI according to the returned ones.
-            if (err == 0)
+            if (err == GaltaRiaCharpLib.IR_E_OK)
             {
                 switch (basicSetParams.ucBaudrateIndex)
                 {
@@ -627,7 +627,7 @@ namespace WelraRex
             err = GaltaRiaCharpLib.IR_SetBasicSetting(_comPortNo, _mbID, basicSetParams);
             txtSetBasicSet.Text = err.ToString();
 
-            if (err == 0)
+            if (err == GaltaRiaCharpLib.IR_E_OK)
             {
                 // New serial settings only take effect after the port is reopened with them.
                 MessageBox.Show("Set OK!\n Please close COM and open COM in new Settings!!!", "OK");
@@ -676,13 +676,13 @@ namespace WelraRex
             // Codes other than 2, 38 and 39 leave the previous text in place.
             switch (ret)
             {
-                case 0x02:  // 2
+                case GaltaRiaCharpLib.IR_E_RESET_OK:
                     txtResetModuleRtn.Text = "Reset communication settings to default temporarily.";
                     break;
-                case 0x26:  // 38
+                case GaltaRiaCharpLib.IR_E_RESET_COM_ERR:
                     txtResetModuleRtn.Text = "COM Error.";
                     break;
-                case 0x27:  // 39
+                case GaltaRiaCharpLib.IR_E_RESET_MODULE_FAIL:
                     txtResetModuleRtn.Text = "Reset Failed.";
                     break;
             }
@@ -851,7 +851,7 @@ namespace WelraRex
             // white otherwise.
             ret = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer((ushort)(cboIrCmdNameArr.SelectedIndex + 1));
 
-            if (ret == 1)
+            if (ret == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)
             {
                 this.Rect1.Fill = new SolidColorBrush(Colors.Red);
             }
@@ -872,7 +872,7 @@ namespace WelraRex
 
 			ret = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer((ushort)(cboIrCmdNameArr.SelectedIndex + 1));
 
-			if (ret == 1)
+			if (ret == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)
 			{
 				this.Rect1.Fill = new SolidColorBrush(Colors.Red);
 			}
@@ -931,7 +931,7 @@ namespace WelraRex
 
             // Call library function.
             err = GaltaRiaCharpLib.IR_LrnModeSet(_comPortNo, _mbID, 1);
-            if (err != 0)
+            if (err != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR-Learn-ON failed", "Error");
             }
@@ -944,7 +944,7 @@ namespace WelraRex
 
             // Call library function.
             err = GaltaRiaCharpLib.IR_LrnModeSet(_comPortNo, _mbID, 0);
-            if (err != 0)
+            if (err != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR-Learn-OFF failed", "Error");
             }
@@ -970,7 +970,7 @@ namespace WelraRex
             int err = 0;
 
             err = GaltaRiaCharpLib.IR_GetIRCmdAfterLearn(_comPortNo, _mbID, (ushort)(index + 1));
-            if (err == 0)
+            if (err == GaltaRiaCharpLib.IR_E_OK)
             {
                 // Refreshes the indicator now that the learned data should be in the buffer.
                 cboIrCmdNameArr_DropDownClosed(sender, e);
@@ -991,7 +991,7 @@ namespace WelraRex
 			// keep the same order.
 			err = GaltaRiaCharpLib.IR_RunCommand(_comPortNo, _mbID, (ushort)(cboIrCmdNameArr.SelectedIndex + 1), IROutputChArr[cboIROutputCh.SelectedIndex]);
 
-			if (err != 0)
+			if (err != GaltaRiaCharpLib.IR_E_OK)
 			{
 				MessageBox.Show("Error in calling IR_MUDP_GetIRCmdAfterLearn()", "Error");
 			}
@@ -1008,7 +1008,7 @@ namespace WelraRex
             // Call library function.
             err = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(index + 1),modIndex);
 
-            if (err != 0)
+            if (err != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + err.ToString(),
                                     "IR_ClearOneIRLrnDataInAPI Error");
@@ -1065,7 +1065,7 @@ namespace WelraRex
             {
                 ret = GaltaRiaCharpLib.IR_DLOneIRDataToModule(_comPortNo, _mbID, (ushort)(i + 1));
 
-                if (ret != 0)
+                if (ret != GaltaRiaCharpLib.IR_E_OK)
                 {
                     MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
@@ -1099,7 +1099,7 @@ namespace WelraRex
             ret = GaltaRiaCharpLib.IR_GetIRCmdSummary(_comPortNo, _mbID, modIndex, dataArr, (ushort)dataArr.Length);
             txtGetIRCmdSummaryRtn.Text = ret.ToString();
 
-            if (ret == 0)
+            if (ret == GaltaRiaCharpLib.IR_E_OK)
             {
                 for (int i = 0; i < dataArr.Length; i++)
                 {
@@ -1146,7 +1146,7 @@ namespace WelraRex
             {
                 ret = GaltaRiaCharpLib.IR_LDOneIRDataToAPI(_comPortNo, _mbID, (ushort)(i + 1));
 
-                if (ret != 0)
+                if (ret != GaltaRiaCharpLib.IR_E_OK)
                 {
                     MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;
@@ -1169,7 +1169,7 @@ namespace WelraRex
             ret = GaltaRiaCharpLib.IR_SaveIRCmdsToFile(txtFilePath_Save.Text);
             txtSaveIRCmdToFileRtn.Text = ret.ToString();
 
-            if (ret != 0)
+            if (ret != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Save failed.");
             }
@@ -1182,7 +1182,7 @@ namespace WelraRex
             ret = GaltaRiaCharpLib.IR_LoadIRCmdsFromFile(txtFilePath_Load.Text);
             txtLoadIRCmdToFileRtn.Text = ret.ToString();
 
-            if (ret != 0)
+            if (ret != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Load failed.");
             }

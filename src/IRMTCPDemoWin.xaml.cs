@@ -671,7 +671,7 @@ namespace WelraRex
         {
             int rtn;
             rtn = GALTARIA_Class2.IR_ChkIrDataExistInBuffer((UInt16)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn == 1)
+            if (rtn == GALTARIA_Class2.IR_E_IRCMD_DATA_EXIST)
             {
                 Rect1.Fill = new SolidColorBrush(Colors.Red);
             }
@@ -689,7 +689,7 @@ namespace WelraRex
         {
             int rtn;
             rtn = GALTARIA_Class2.IR_ChkIrDataExistInBuffer((UInt16)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn == 1)
+            if (rtn == GALTARIA_Class2.IR_E_IRCMD_DATA_EXIST)
             {
                 Rect1.Fill = new SolidColorBrush(Colors.Red);
             }
@@ -707,7 +707,7 @@ namespace WelraRex
             UInt16 modIndex = 33;
             int rtn;
             rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), modIndex);
-            if (rtn != 0)
+            if (rtn != GALTARIA_Class2.IR_E_OK)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(), "IR_ClearOneIRLrnDataInAPI Error");
             }
@@ -756,7 +756,7 @@ namespace WelraRex
             for (i = 0; i < t; i++)
             {
                 rtn = GALTARIA_Class2.IR_MTCP_DLOneIRDataToModule(socketHandle, (ushort)(i + 1));
-                if (rtn != 0)
+                if (rtn != GALTARIA_Class2.IR_E_OK)
                 {
                     MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
@@ -776,7 +776,7 @@ namespace WelraRex
             for (i = 0; i < t; i++)
             {
                 rtn = GALTARIA_Class2.IR_MTCP_LDOneIRDataToAPI(socketHandle, (ushort)(i + 1));
-                if (rtn != 0)
+                if (rtn != GALTARIA_Class2.IR_E_OK)
                 {
                     MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;

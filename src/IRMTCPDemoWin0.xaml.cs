@@ -356,11 +356,11 @@ namespace WelraRex
 
             // 0 is success and 45 is reported as a timeout. Any other value is shown as a general
             // error.
-            if (retVal == 0)
+            if (retVal == GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Connect to IR-712-MTCP successfully!", "Connection");
             }
-            else if (retVal == 45)
+            else if (retVal == GaltaRiaCharpLib.IR_E_SOCKET_CONN_TOUT)
             {
                 MessageBox.Show("Failed to connect to IR-712-MTCP!", "Timeout");
             }
@@ -377,7 +377,7 @@ namespace WelraRex
         {
             int ret_val = GaltaRiaCharpLib.IR_MTCP_TCPClose(socketHandle);
 
-            if (ret_val == 0)
+            if (ret_val == GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Disconnect & Close OK.");
             }
@@ -414,7 +414,7 @@ namespace WelraRex
             mbNetID = byte.Parse(cboMBNetID1.Text);
             retVal = GaltaRiaCharpLib.IR_MTCP_GetBasicSetting(socketHandle, ref currBasicSettings);
 
-            if (retVal == 0)
+            if (retVal == GaltaRiaCharpLib.IR_E_OK)
             {
                 switch (currBasicSettings.ucAddrType)
                 {
@@ -488,7 +488,7 @@ namespace WelraRex
 
             retVal = GaltaRiaCharpLib.IR_MTCP_SetBasicSetting(socketHandle, newSettings, (byte)(cboWriteAction.SelectedIndex));
 
-            if (retVal != 0)
+            if (retVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Set error", "Error");
             }
@@ -698,7 +698,7 @@ namespace WelraRex
             dataExist = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer(((ushort)(cboIrCmdNameArr.SelectedIndex + 1)));
             // Only a return of 1 counts as present. Any other value, including error codes, shows
             // white.
-            if (dataExist == 1)		//if IR data no. has already existed in the library buffer, then change the color to red
+            if (dataExist == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)		//if IR data no. has already existed in the library buffer, then change the color to red
             {
                 Rect1.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
             }
@@ -711,7 +711,7 @@ namespace WelraRex
         {
             int dataExist = 0;
             dataExist = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer(((ushort)(cboIrCmdNameArr.SelectedIndex + 1)));
-            if (dataExist == 1)		//if IR data no. has already existed in the library buffer, then change the color to red
+            if (dataExist == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)		//if IR data no. has already existed in the library buffer, then change the color to red
             {
                 Rect1.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
             }
@@ -770,7 +770,7 @@ namespace WelraRex
         {
             int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, 0x1);
 
-            if(retVal != 0)
+            if(retVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR-Learn-ON failed", "Error");
             }
@@ -779,7 +779,7 @@ namespace WelraRex
         {
             int retVal = GaltaRiaCharpLib.IR_MTCP_LrnModeSet(socketHandle, 0x0);
 
-            if (retVal != 0)
+            if (retVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR-Learn-OFF failed", "Error");
             }
@@ -806,7 +806,7 @@ namespace WelraRex
             // The learned signal is stored under the 1-based number of the selected command.
             int retVal = GaltaRiaCharpLib.IR_MTCP_GetIRCmdAfterLearn(socketHandle, (ushort)(selectedIRCmdNo + 1));
 
-            if(retVal == 0)
+            if(retVal == GaltaRiaCharpLib.IR_E_OK)
             {
                 //Change pad color to RED
                 cboIrCmdNameArr_DropDownClosed(sender, e);
@@ -826,7 +826,7 @@ namespace WelraRex
             // 2" entry.
             int retVal = GaltaRiaCharpLib.IR_MTCP_RunCommand(socketHandle, (ushort)(cboIrCmdNameArr.SelectedIndex + 1), IROutputChArr[cboIROutputCh.SelectedIndex]);
 
-            if(retVal != 0)
+            if(retVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Error in calling IR_MTCP_GetIRCmdAfterLearn()", "Error");
             }
@@ -842,7 +842,7 @@ namespace WelraRex
             int selectedIRCmdNo = cboIrCmdNameArr.SelectedIndex;
             int retVal = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((ushort)(selectedIRCmdNo + 1), modIndex);
 
-            if(retVal != 0)
+            if(retVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + retVal, "IR_ClearOneIRLrnDataInAPI Error");
             }
@@ -902,7 +902,7 @@ namespace WelraRex
             for (int i = 0; i < IrCmdCurrTotalCmd; i++)
             {
                 setCmd_RetVal = GaltaRiaCharpLib.IR_MTCP_DLOneIRDataToModule(socketHandle, ((ushort)(i + 1)));
-                if (setCmd_RetVal != 0)
+                if (setCmd_RetVal != GaltaRiaCharpLib.IR_E_OK)
                 {
                     MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
@@ -972,7 +972,7 @@ namespace WelraRex
             for (int i = 0; i < IrCmdCurrTotalCmd; i++)
             {
                 loadCmd_RetVal = GaltaRiaCharpLib.IR_MTCP_LDOneIRDataToAPI(socketHandle, ((ushort)(i + 1)));
-                if (loadCmd_RetVal != 0)
+                if (loadCmd_RetVal != GaltaRiaCharpLib.IR_E_OK)
                 {
                     MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;
@@ -991,7 +991,7 @@ namespace WelraRex
             int saveCmd_RetVal = GaltaRiaCharpLib.IR_SaveIRCmdsToFile(txtFilePath_Save.Text);
             txtSaveIRCmdToFileRtn.Text = saveCmd_RetVal.ToString();
 
-            if (saveCmd_RetVal != 0)
+            if (saveCmd_RetVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Save failed.");
             }
@@ -1004,7 +1004,7 @@ namespace WelraRex
             int loadCmd_RetVal = GaltaRiaCharpLib.IR_LoadIRCmdsFromFile(txtFilePath_Load.Text);
             txtLoadIRCmdToFileRtn.Text = loadCmd_RetVal.ToString();
 
-            if (loadCmd_RetVal != 0)
+            if (loadCmd_RetVal != GaltaRiaCharpLib.IR_E_OK)
             {
                 MessageBox.Show("Load failed.");
             }

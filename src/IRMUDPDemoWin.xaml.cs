@@ -504,7 +504,7 @@ namespace WelraRex
             // library buffer and turns the indicator red; any other value, including errors, shows
             // white.
             rtn1 = GALTARIA_Class2.IR_ChkIrDataExistInBuffer((UInt16)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn1 == 1)
+            if (rtn1 == GALTARIA_Class2.IR_E_IRCMD_DATA_EXIST)
             {
                 Rect1.Fill = new SolidColorBrush(Colors.Red);
             }
@@ -519,7 +519,7 @@ namespace WelraRex
             int rtn1 = 0;
 
             rtn1 = GALTARIA_Class2.IR_ChkIrDataExistInBuffer((UInt16)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn1 == 1)
+            if (rtn1 == GALTARIA_Class2.IR_E_IRCMD_DATA_EXIST)
             {
                 Rect1.Fill = new SolidColorBrush(Colors.Red);
             }
@@ -536,7 +536,7 @@ namespace WelraRex
 
             // 0x21 is the same module index the summary calls pass.
             rtn = GALTARIA_Class2.IR_ClearOneIRLrnDataInAPI((UInt16)(cboIrCmdNameArr.SelectedIndex + 1), modIndex);
-            if (rtn != 0)
+            if (rtn != GALTARIA_Class2.IR_E_OK)
             {
                 MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(),"IR_ClearOneIRLrnDataInAPI Error");
             }
@@ -583,7 +583,7 @@ namespace WelraRex
             for (int i = 0; i < qty; ++i)
             {
                 rtn = GALTARIA_Class2.IR_MUDP_DLOneIRDataToModule(socketUDPHandle, (UInt16)(i + 1));
-                if (rtn != 0)
+                if (rtn != GALTARIA_Class2.IR_E_OK)
                 {
                     MessageBox.Show("Failed to download IR cmds", "Download Error");
                     return;
@@ -600,7 +600,7 @@ namespace WelraRex
             for (int i = 0; i < qty; ++i)
             {
                 rtn = GALTARIA_Class2.IR_MUDP_LDOneIRDataToAPI(socketUDPHandle, (UInt16)(i + 1));
-                if (rtn != 0)
+                if (rtn != GALTARIA_Class2.IR_E_OK)
                 {
                     MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;

@@ -391,7 +391,7 @@ namespace WelraRex
             // Stores the Net ID from the Step 2 combo. The get call itself does not use it.
             mbNetID = byte.Parse(cboMBNetID1.Text);
             rtn = GaltaRiaCharpLib.IR_MUDP_GetBasicSetting(socketHandle, ref basicSetting);
-            if (rtn == 0)
+            if (rtn == GaltaRiaCharpLib.IR_E_OK)
             {
                 switch (basicSetting.ucAddrType)
                 {
@@ -476,7 +476,7 @@ namespace WelraRex
             // The write action index is passed as a byte: 0 means no set, 1 means set and reboot,
             // and 2 means set without reboot.
             rtn = GaltaRiaCharpLib.IR_MUDP_SetBasicSetting(socketHandle, basicSetting, (byte)cboWriteAction.SelectedIndex);
-            if (rtn == 0) System.Windows.MessageBox.Show("Set OK", "OK");
+            if (rtn == GaltaRiaCharpLib.IR_E_OK) System.Windows.MessageBox.Show("Set OK", "OK");
             else System.Windows.MessageBox.Show("Set error", "Error");
         }
 
@@ -657,7 +657,7 @@ namespace WelraRex
             // A return of 1 means learned IR data exists in the library buffer for that command.
             // The rectangle turns red in that case.
             rtn = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer((ushort)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn == 1)
+            if (rtn == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)
             {
                 // Any other return, including an error, leaves the rectangle white.
                 Rect1.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
@@ -673,7 +673,7 @@ namespace WelraRex
         {
             int rtn = 0;
             rtn = GaltaRiaCharpLib.IR_ChkIrDataExistInBuffer((ushort)(cboIrCmdNameArr.SelectedIndex + 1));
-            if (rtn == 1)
+            if (rtn == GaltaRiaCharpLib.IR_E_IRCMD_DATA_EXIST)
             {
                 Rect1.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Red);
             }
@@ -716,13 +716,13 @@ namespace WelraRex
         private void btnMUdpLrnON_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rtn = GaltaRiaCharpLib.IR_MUDP_LrnModeSet(socketHandle, 1);
-            if (rtn != 0) System.Windows.MessageBox.Show("IR-Learn-ON failed", "Error");
+            if (rtn != GaltaRiaCharpLib.IR_E_OK) System.Windows.MessageBox.Show("IR-Learn-ON failed", "Error");
         }
 
         private void btnMUdpLrnOFF_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rtn = GaltaRiaCharpLib.IR_MUDP_LrnModeSet(socketHandle, 0);
-            if (rtn != 0) System.Windows.MessageBox.Show("IR-Learn-OFF failed", "Error");
+            if (rtn != GaltaRiaCharpLib.IR_E_OK) System.Windows.MessageBox.Show("IR-Learn-OFF failed", "Error");
         }
 
         private void btnIsLearnOK_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -740,7 +740,7 @@ namespace WelraRex
             // Index + 1 is the 1-based command slot that receives the learned data.
             int index = cboIrCmdNameArr.SelectedIndex;
             int rtn = GaltaRiaCharpLib.IR_MUDP_GetIRCmdAfterLearn(socketHandle, (UInt16)(index+1));
-            if (rtn == 0)
+            if (rtn == GaltaRiaCharpLib.IR_E_OK)
             {
                 // Refreshes the learned-data indicator for the slot just filled.
                 cboIrCmdNameArr_DropDownClosed(sender, e);
@@ -756,7 +756,7 @@ namespace WelraRex
         {
             // The output channel combo index goes through IROutputChArr, so "1 + 2" sends 3.
             int rtn = GaltaRiaCharpLib.IR_MUDP_RunCommand(socketHandle, (UInt16)(cboIrCmdNameArr.SelectedIndex + 1), IROutputChArr[cboIROutputCh.SelectedIndex]);
-            if (rtn != 0) System.Windows.MessageBox.Show("Error in calling IR_MUDP_RunCommand()", "Error");
+            if (rtn != GaltaRiaCharpLib.IR_E_OK) System.Windows.MessageBox.Show("Error in calling IR_MUDP_RunCommand()", "Error");
         }
 
         private void btnClearOneIRDataInLib_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -765,7 +765,7 @@ namespace WelraRex
             UInt16 modIndex = 33;
             int index = cboIrCmdNameArr.SelectedIndex;
             int rtn = GaltaRiaCharpLib.IR_ClearOneIRLrnDataInAPI((UInt16)(index + 1), modIndex);
-            if (rtn != 0) System.Windows.MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(), "IR_ClearOneIRLrnDataInAPI Error");
+            if (rtn != GaltaRiaCharpLib.IR_E_OK) System.Windows.MessageBox.Show("IR_ClearOneIRLrnDataInAPI() return error code = " + rtn.ToString(), "IR_ClearOneIRLrnDataInAPI Error");
             cboIrCmdNameArr_DropDownClosed(sender, e);
         }
 
@@ -808,7 +808,7 @@ namespace WelraRex
             for (int i = 0; i < IrCmdCurrTotalCmd; i++)
             {
                 rtn = GaltaRiaCharpLib.IR_MUDP_DLOneIRDataToModule(socketHandle, (UInt16)(i + 1));
-                if (rtn != 0)
+                if (rtn != GaltaRiaCharpLib.IR_E_OK)
                 {
                     // Called from the worker thread, so the box is shown outside the window's
                     // dispatcher.
@@ -878,7 +878,7 @@ namespace WelraRex
             for (int i = 0; i < IrCmdCurrTotalCmd; i++)
             {
                 rtn = GaltaRiaCharpLib.IR_MUDP_LDOneIRDataToAPI(socketHandle, (UInt16)(i + 1));
-                if (rtn != 0)
+                if (rtn != GaltaRiaCharpLib.IR_E_OK)
                 {
                     System.Windows.MessageBox.Show("Failed to load IR cmds", "load Error");
                     return;
@@ -894,7 +894,7 @@ namespace WelraRex
         {
             int rtn = GaltaRiaCharpLib.IR_SaveIRCmdsToFile(txtFilePath_Save.Text);
             txtSaveIRCmdToFileRtn.Text = rtn.ToString();
-            if (rtn != 0)
+            if (rtn != GaltaRiaCharpLib.IR_E_OK)
             {
                 System.Windows.MessageBox.Show("Save failed.");
             }
@@ -904,7 +904,7 @@ namespace WelraRex
         {
             int rtn = GaltaRiaCharpLib.IR_LoadIRCmdsFromFile(txtFilePath_Load.Text);
             txtLoadIRCmdToFileRtn.Text = rtn.ToString();
-            if (rtn != 0)
+            if (rtn != GaltaRiaCharpLib.IR_E_OK)
             {
                 System.Windows.MessageBox.Show("Load failed.");
             }
