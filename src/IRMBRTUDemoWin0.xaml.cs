@@ -643,7 +643,7 @@ namespace WelraRex
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void txtBasicSettingDefault_Click(object sender, RoutedEventArgs e)
+        private void btnBasicSettingDefault_Click(object sender, RoutedEventArgs e)
         {
             cboBaudRate_GS.SelectedIndex = 4;
             cboParity_GS.SelectedIndex = 0;
@@ -925,7 +925,7 @@ namespace WelraRex
 
 
 
-        private void btnMUdpLrnON_Click(object sender, RoutedEventArgs e)
+        private void btnMRTULrnON_Click(object sender, RoutedEventArgs e)
         {
             int err;
 
@@ -938,7 +938,7 @@ namespace WelraRex
         }
 
 
-        private void btnMUdpLrnOFF_Click(object sender, RoutedEventArgs e)
+        private void btnMRTULrnOFF_Click(object sender, RoutedEventArgs e)
         {
             int err;
 

@@ -272,7 +272,7 @@ namespace WelraRex
             txtGapTime.Text = string.Empty;
         }
 
-        private void txtBasicSettingDefault_Click(object sender, RoutedEventArgs e)
+        private void btnBasicSettingDefault_Click(object sender, RoutedEventArgs e)
         {
             //-> Default value: 192.168.0.1
             //-> Default value: 255.255.0.0

@@ -528,7 +528,7 @@ namespace WelraRex
         #endregion
 
         #region Step 3.4 Set Default Settings
-        private void txtBasicSettingDefault_Click( object sender, RoutedEventArgs e )
+        private void btnBasicSettingDefault_Click( object sender, RoutedEventArgs e )
         {
             cboAddrType.SelectedIndex = 0;
             txtIPByte0.Text = "192";

@@ -316,7 +316,7 @@ namespace WelraRex
             txtGapTime.Text = string.Empty;
         }
 
-        private void txtBasicSettingDefault_Click(object sender, RoutedEventArgs e)
+        private void btnBasicSettingDefault_Click(object sender, RoutedEventArgs e)
         {
             cboAddrType.SelectedIndex = 0;
             txtIPByte0.Text = "192";

@@ -500,7 +500,7 @@ namespace WelraRex
             txtGapTime.Text = string.Empty;
         }
 
-        private void txtBasicSettingDefault_Click(object sender, System.Windows.RoutedEventArgs e)
+        private void btnBasicSettingDefault_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             cboAddrType.SelectedIndex = 0;
             txtIPByte0.Text = "192";

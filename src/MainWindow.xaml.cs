@@ -260,9 +260,9 @@ namespace WelraRex
         }
 
         /// <summary>
-        /// Mode 1 turns learning on; btnLeranOFF_Click sends 0 to turn it off.
+        /// Mode 1 turns learning on; btnLearnOFF_Click sends 0 to turn it off.
         /// </summary>
-        private void btnLeranON_Click(object sender, RoutedEventArgs e)
+        private void btnLearnON_Click(object sender, RoutedEventArgs e)
         {
             int rtn = IR_LrnModeSet(_comPortNo, _mbID, 1);
             txtIRLearnONOFFRtn.Text = rtn.ToString();
@@ -270,7 +270,7 @@ namespace WelraRex
 
         }
 
-        private void btnLeranOFF_Click(object sender, RoutedEventArgs e)
+        private void btnLearnOFF_Click(object sender, RoutedEventArgs e)
         {
             int rtn = IR_LrnModeSet(_comPortNo, _mbID, 0);
             txtIRLearnONOFFRtn.Text = rtn.ToString();
