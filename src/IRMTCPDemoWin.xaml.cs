@@ -209,7 +209,7 @@ namespace WelraRex
             rtn = GALTARIA_Class2.IR_MTCP_Receive(socketHandle, buf1, buf1.Length);
             MessageBox.Show("Recv rtn = " + rtn.ToString());
         }
-        private void btnMBTCPSendRecvBinary_LrnON_Click(object sender, RoutedEventArgs e)
+        private void btnMTcpLrnON_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
             UInt16 tout = UInt16.Parse(txtRecvTout.Text);
@@ -222,7 +222,7 @@ namespace WelraRex
                 MessageBox.Show("IR_MTCP_BinarySendRecv Error", "Error");
             }
         }
-        private void btnMBTCPSendRecvBinary_Click(object sender, RoutedEventArgs e)
+        private void btnMTcpLrnOFF_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
             UInt16 tout = UInt16.Parse(txtRecvTout.Text);

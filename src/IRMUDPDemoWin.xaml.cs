@@ -206,7 +206,7 @@ namespace WelraRex
             MessageBox.Show("recvT rtn = " + rtn.ToString() + "\n recvLen = " + recvLen.ToString());
         }
 
-        private void btnMBUDPSendRecvBinary_LrnON_Click(object sender, RoutedEventArgs e)
+        private void btnMUdpLrnON_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
 
@@ -218,7 +218,7 @@ namespace WelraRex
             }
         }
 
-        private void btnMBUDPSendRecvBinary_Click(object sender, RoutedEventArgs e)
+        private void btnMUdpLrnOFF_Click(object sender, RoutedEventArgs e)
         {
             int rtn = 0;
 
