@@ -213,8 +213,6 @@ namespace WelraRex
         {
             int rtn = 0;
             UInt16 tout = UInt16.Parse(txtRecvTout.Text);
-            byte[] sendBuf = new byte[12] { 0x01, 0x02, 0x00, 0x00, 0x00, 0x06, 0x01, 0x06, 0x04, 0x4C, 0x00, 0x01 };
-            byte[] recvBuf = new byte[20];
             // 1 turns learning mode on and 0 turns it off, as in the OFF handler.
             rtn = GALTARIA_Class2.IR_MTCP_LrnModeSet(socketHandle, 1);
             if (rtn < 0)
@@ -226,8 +224,6 @@ namespace WelraRex
         {
             int rtn = 0;
             UInt16 tout = UInt16.Parse(txtRecvTout.Text);
-            byte[] sendBuf = new byte[12] { 0x01, 0x02, 0x00, 0x00, 0x00, 0x06, 0x01, 0x06, 0x04, 0x4C, 0x00, 0x00 };
-            byte[] recvBuf = new byte[20];
             rtn = GALTARIA_Class2.IR_MTCP_LrnModeSet(socketHandle, 0);
             if (rtn < 0)
             {
