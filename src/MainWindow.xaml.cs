@@ -600,7 +600,7 @@ namespace WelraRex
             int rtn = 0;
             // The file path is passed as typed, with no check here. An empty box reaches the API
             // as is.
-            rtn = WelraRex.GALTARIA_Class2.IR_SaveIRCmdsToFile(this.txtFilePath.Text);
+            rtn = IR_SaveIRCmdsToFile(this.txtFilePath.Text);
             this.txtSaveIRCmdToFileRtn.Text = rtn.ToString();
             
         }
@@ -613,7 +613,7 @@ namespace WelraRex
             // command count, then the command counts for devices 1 to 3.
             ushort[] irCmdSumm = new ushort[13];
             ushort clen = 13;
-            rtn = WelraRex.GALTARIA_Class2.IR_GetIRCmdSummaryBuffer(irNo, irCmdSumm, clen);
+            rtn = IR_GetIRCmdSummaryBuffer(irNo, irCmdSumm, clen);
             this.txtGetIRSummaryBufRtn.Text = rtn.ToString();
             this.txtGetIRSummaryBufDeviceNum.Text = irCmdSumm[0].ToString();
             this.txtGetIRSummaryBufIRCmdTotalNum.Text = irCmdSumm[1].ToString();
@@ -636,7 +636,7 @@ namespace WelraRex
             irCmdSumm[2] = UInt16.Parse(this.txtSetIRSummaryBufDev1IRCmdlNum.Text);
             irCmdSumm[3] = UInt16.Parse(this.txtSetIRSummaryBufDev2IRCmdlNum.Text);
             irCmdSumm[4] = UInt16.Parse(this.txtSetIRSummaryBufDev3IRCmdlNum.Text);
-            rtn = WelraRex.GALTARIA_Class2.IR_SetIRCmdSummaryBuffer(irNo, irCmdSumm, clen);
+            rtn = IR_SetIRCmdSummaryBuffer(irNo, irCmdSumm, clen);
             this.txtSetIRSummaryBufRtn.Text = rtn.ToString();
         }
 
@@ -644,7 +644,7 @@ namespace WelraRex
         {
             //--------------IR_LoadIRCmdsFromFile()--------------
             int rtn = 0;
-            rtn = WelraRex.GALTARIA_Class2.IR_LoadIRCmdsFromFile(this.txtFilePath.Text);
+            rtn = IR_LoadIRCmdsFromFile(this.txtFilePath.Text);
             this.txtLoadIRCmdToFileRtn.Text = rtn.ToString();
         }
 
