@@ -87,7 +87,7 @@ namespace WelraRex
             // For an operator's convenience, new settings END.
 
             cboMBNetID2.Items.Clear();
-            cboMBNetID2.Items.Clear();
+            cboMBNetID2_GS.Items.Clear();
             for (int i = 1; i < 248; i++ )
             {
                 cboMBNetID2.Items.Add(i.ToString());
