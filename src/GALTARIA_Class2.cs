@@ -310,23 +310,19 @@ namespace WelraRex
 
 
 
-        /// <summary>
-        /// The library name differs only in letter case. Windows file names are case-insensitive,
-        /// so this binds to the same irlrnapi.dll and shares its state.
-        /// </summary>
-        [DllImport("irLrnapi.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int IR_ResetIRModule(byte ucPort); //超時200ms
 
-        [DllImport("irLrnapi.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int IR_GetModbusRecvTimeout(); //以MS為單位
 
         /// <summary>
         /// Takes a UInt16, so the largest settable value is 65535.
         /// </summary>
-        [DllImport("irLrnapi.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern void IR_SetModbusRecvTimeout(UInt16 recvTout); //以MS為單位
 
-        [DllImport("irLrnapi.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int IR_ClearOneIRLrnDataInAPI(UInt16 usIrCmdNumber,
                                         UInt16 usIrModuleIndex);//清除一個IR學習資料區內IRLrn資料
 
@@ -649,7 +645,7 @@ namespace WelraRex
         [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern int IR_ComConfigMaster(byte cPort, byte ucBaudrateIndex, byte cData, byte cParity, byte cStop);
 
-        [DllImport("irLrnapi.dll", CallingConvention = CallingConvention.StdCall)]
+        [DllImport("irlrnapi.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern ushort IR_TestUnicodeFile();
 
         /// <summary>
