@@ -255,7 +255,7 @@ namespace WelraRex
             int cboStep3LongDeviceIndex = cboStep3LongDevice.SelectedIndex;
 
             int itemQty = 0;
-            int prevNum = 0, ldCmdQtyLtemp = 0, currPosition = 0, currNum = 0;
+            int prevNum = 0, newOffset = 0, currPosition = 0, currNum = 0;
             string str = null;
 
             bool oneChangeFlag = false;
@@ -299,7 +299,7 @@ namespace WelraRex
                 }
 
                 // Moves each device's commands from its old flat offset (prevNum, summed from the
-                // snapshot counts) to its new offset (ldCmdQtyLtemp, summed from the edited
+                // snapshot counts) to its new offset (newOffset, summed from the edited
                 // counts). Only the smaller of the old and new counts is copied. With old counts
                 // 3, 2 and new counts 1, 2, device 1 keeps slot 0, and device 2 moves from slots
                 // 3-4 to slots 1-2.
@@ -308,14 +308,14 @@ namespace WelraRex
                     if (i > 0)
                     {
                         prevNum += _longDeviceCmdQtyTemp2[i - 1];
-                        ldCmdQtyLtemp += _longDeviceCmdQtyTemp[i - 1];
+                        newOffset += _longDeviceCmdQtyTemp[i - 1];
                     }
                     if (cmdChangeArr[i] > 0)
                     {
                         for (int j = 0; j < _longDeviceCmdQtyTemp2[i]; j++)
                         {
                             currPosition = prevNum + j;
-                            currNum = ldCmdQtyLtemp + j;
+                            currNum = newOffset + j;
                             _longCmdNamesTemp[currNum] = _longCmdNamesTemp2[currPosition];
                             _cmdLearnArrTemp[currNum] = _cmdLearnArrTemp2[currPosition];
                             _cmdPartsArrTemp[currNum] = _cmdPartsArrTemp2[currPosition];
@@ -326,7 +326,7 @@ namespace WelraRex
                         for (int j = 0; j < _longDeviceCmdQtyTemp[i]; j++)
                         {
                             currPosition = prevNum + j;
-                            currNum = ldCmdQtyLtemp + j;
+                            currNum = newOffset + j;
                             _longCmdNamesTemp[currNum] = _longCmdNamesTemp2[currPosition];
                             _cmdLearnArrTemp[currNum] = _cmdLearnArrTemp2[currPosition];
                             _cmdPartsArrTemp[currNum] = _cmdPartsArrTemp2[currPosition];
